@@ -1,0 +1,1077 @@
+using System;
+using ChemSelectAPI.Database;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Pomelo.EntityFrameworkCore.MySql.Infrastructure;
+
+#nullable disable
+
+namespace ChemSelectAPI.Migrations
+{
+    [DbContext(typeof(ChemSelectContext))]
+    [Migration("20240828204853_SubstanceCirculationNewField")]
+    public class SubstanceCirculationNewField : Migration
+    {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AlterColumn<DateTime>(
+                name: "RowVersion",
+                table: "Substance",
+                type: "timestamp(6)",
+                rowVersion: true,
+                nullable: true,
+                oldClrType: typeof(DateTime),
+                oldType: "timestamp(6)",
+                oldRowVersion: true,
+                oldNullable: true)
+                .Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.ComputedColumn);
+
+            migrationBuilder.AddColumn<int>(
+                name: "Circ_ProcessAid_MixedWithOtherSubstances",
+                table: "Substance",
+                type: "int",
+                nullable: false,
+                defaultValue: 0);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "Circ_ProcessAid_MixedWithOtherSubstances",
+                table: "Substance");
+
+            migrationBuilder.AlterColumn<DateTime>(
+                name: "RowVersion",
+                table: "Substance",
+                type: "timestamp(6)",
+                rowVersion: true,
+                nullable: true,
+                oldClrType: typeof(DateTime),
+                oldType: "timestamp(6)",
+                oldRowVersion: true,
+                oldNullable: true)
+                .OldAnnotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.ComputedColumn);
+        }
+
+        /// <inheritdoc />
+        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        {
+            modelBuilder
+                .HasAnnotation("ProductVersion", "7.0.5")
+                .HasAnnotation("Relational:MaxIdentifierLength", 64);
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.HPhrase", b =>
+                {
+                    b.Property<string>("Id")
+                        .HasColumnType("varchar(10)");
+
+                    b.Property<int?>("EnvRisk_AquaToxAndOzone")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("EnvRisk_Hormone")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("EnvRisk_PBTAndLongRangeTransport")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("EnvRisk_PMT")
+                        .HasColumnType("int");
+
+                    b.Property<string>("HSatz")
+                        .HasColumnType("varchar(10)");
+
+                    b.Property<string>("HSatzText")
+                        .HasColumnType("varchar(160)");
+
+                    b.Property<string>("HSatzTextId")
+                        .HasColumnType("varchar(20)");
+
+                    b.Property<int?>("HumanRisk_CMR")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("HumanRisk_Dermal")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("HumanRisk_Hormone")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("HumanRisk_Other")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("PcRisk")
+                        .HasColumnType("int");
+
+                    b.Property<string>("Serie")
+                        .HasColumnType("varchar(3)");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("HPhrase");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.Mixture", b =>
+                {
+                    b.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("char(36)");
+
+                    b.Property<string>("ArticleNumber")
+                        .HasColumnType("longtext");
+
+                    b.Property<int?>("Evaluation_PC")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_PriorityLists")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Substitution")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Substitution_Availability")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Substitution_Characteristics")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Substitution_Regulatory")
+                        .HasColumnType("int");
+
+                    b.Property<bool>("IsChanged")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("IsSelected")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<string>("MixtureName")
+                        .HasColumnType("varchar(500)");
+
+                    b.Property<int>("RoleId")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_Availability")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_ChemicalProperties")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_ComplexityDispensability")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_ComplexityPurpose")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_Integration")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_NumberOfSubstances")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_Regulatory")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_Requirement")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_Specific")
+                        .HasColumnType("int");
+
+                    b.Property<Guid?>("SupplierId")
+                        .HasColumnType("char(36)");
+
+                    b.Property<Guid>("UserId")
+                        .HasColumnType("char(36)");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("Mixture");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.MixtureSubstance", b =>
+                {
+                    b.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("char(36)");
+
+                    b.Property<decimal?>("Concentration")
+                        .HasColumnType("decimal(9,6)");
+
+                    b.Property<decimal?>("ConcentrationMax")
+                        .HasColumnType("decimal(9,6)");
+
+                    b.Property<decimal?>("ConcentrationMin")
+                        .HasColumnType("decimal(9,6)");
+
+                    b.Property<Guid>("MixtureId")
+                        .HasColumnType("char(36)");
+
+                    b.Property<Guid>("SubstanceId")
+                        .HasColumnType("char(36)");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("MixtureId");
+
+                    b.HasIndex("SubstanceId");
+
+                    b.ToTable("MixtureSubstance");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.Mixture_HPhrase", b =>
+                {
+                    b.Property<int>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("int");
+
+                    b.Property<string>("HPhraseId")
+                        .HasColumnType("varchar(10)");
+
+                    b.Property<Guid>("MixtureId")
+                        .HasColumnType("char(36)");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("HPhraseId");
+
+                    b.HasIndex("MixtureId");
+
+                    b.ToTable("Mixture_HPhrase");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.Substance", b =>
+                {
+                    b.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("char(36)");
+
+                    b.Property<string>("CAS")
+                        .HasColumnType("varchar(12)");
+
+                    b.Property<bool>("CMR")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("CandidateList")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("CandidateListUser")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<int>("Circ_Integrated_Ceramic")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_Coating")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_FibersTextilesContamination")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_FibersTextilesRecycling")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_Glass")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_GlassContamination")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_Materials")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_MetalContamination")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_PaperContamination")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_PaperRecycling")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_PlasticContaminationBinding")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_PlasticContaminationSpecificRecycling")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_PlasticRecycling")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_Integrated_PolymerRubber")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_ProcessAid_MixedWithOtherSubstances")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_ProcessAid_Recycling")
+                        .HasColumnType("int");
+
+                    b.Property<int>("Circ_ProcessAid_Separation")
+                        .HasColumnType("int");
+
+                    b.Property<bool>("Circ_Recycling_NotPossible")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<int?>("Climate_CO2")
+                        .HasColumnType("int");
+
+                    b.Property<decimal?>("Climate_CO2_Value")
+                        .HasColumnType("decimal(8, 2)");
+
+                    b.Property<int?>("Climate_Greenhouse")
+                        .HasColumnType("int");
+
+                    b.Property<decimal?>("Climate_Greenhouse_Value")
+                        .HasColumnType("decimal(8, 2)");
+
+                    b.Property<int?>("Climate_OzoneDepletion")
+                        .HasColumnType("int");
+
+                    b.Property<decimal?>("Climate_OzoneDepletion_Value")
+                        .HasColumnType("decimal(9, 5)");
+
+                    b.Property<bool>("ClpList")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<string>("EC")
+                        .HasColumnType("varchar(9)");
+
+                    b.Property<bool>("Endokrin")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<decimal?>("Env_Aquatox_Acute_Value")
+                        .HasColumnType("decimal(12, 7)");
+
+                    b.Property<decimal?>("Env_Aquatox_Chronic_Value")
+                        .HasColumnType("decimal(12, 7)");
+
+                    b.Property<int?>("Env_Endokrin")
+                        .HasColumnType("int");
+
+                    b.Property<bool>("Env_IsAnorganic")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<decimal?>("Env_LongRangeTransport_Halflife_Value")
+                        .HasColumnType("decimal(5, 2)");
+
+                    b.Property<int?>("Env_LongRangeTransport_Proof_Model")
+                        .HasColumnType("int");
+
+                    b.Property<decimal?>("Env_Mobility_LogKoc")
+                        .HasColumnType("decimal(5, 2)");
+
+                    b.Property<decimal?>("Env_PBT_BCF_Value")
+                        .HasColumnType("decimal(8, 1)");
+
+                    b.Property<int?>("Env_PBT_Degradability")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Env_PBT_Halflife")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Env_PBT_Halflife_Value")
+                        .HasColumnType("int");
+
+                    b.Property<decimal?>("Env_PBT_Halflife_ValueDec")
+                        .HasColumnType("decimal(6, 2)");
+
+                    b.Property<decimal?>("Env_PBT_LogKow_Value")
+                        .HasColumnType("decimal(5, 2)");
+
+                    b.Property<int?>("Env_PBT_Properties")
+                        .HasColumnType("int");
+
+                    b.Property<decimal?>("Env_PBT_Toxicity_Value")
+                        .HasColumnType("decimal(8, 4)");
+
+                    b.Property<int?>("Env_PMT_Properties")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Circ")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Circ_Contamination")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Circ_Recycling")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Climate")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Climate_CO2")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Climate_Greenhouse")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Climate_OzoneDepletion")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Env")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Env_AquaTox")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Env_Endokrin")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Env_PBT")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Env_PBT_Fern")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Env_PMT")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Expo_Consumer")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Expo_Environment")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Expo_Worker")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_HH")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_HH_CMR")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_HH_Dermal")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_HH_Endokrin")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_HH_OtherRisks")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_PC")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_PriorityLists")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Ress")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Ress_Energy")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Ress_RawMaterial")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Ress_Water")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Substitution")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Substitution_Availability")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Substitution_Characteristics")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Evaluation_Substitution_Regulatory")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountConsumer")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountEnvironmentFormulation")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountEnvironmentProcessing")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountEnvironmentProcessingConsumerProduct")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountEnvironmentUse")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountEnvironmentUseEmissionReduction")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountWorkingPlace")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountWorkingPlaceFormulation")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_ConcentrationMixture")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_ConcentrationProduct")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Dustiness")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_EnvironmentStabilityAir")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_GasRelease")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_VapourPressure")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_WaterSolubility")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("HH_Endokrin_Properties")
+                        .HasColumnType("int");
+
+                    b.Property<bool>("IsChanged")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("IsGas")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("IsSelected")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("IsSolid")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("KyotoList")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("MontrealList")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("PBT")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("PopList")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("ReachAnnex17List")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<int?>("Ress_CultivationConcurrency")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Ress_CultivationStandards")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Ress_EnergyConsumption")
+                        .HasColumnType("int");
+
+                    b.Property<decimal?>("Ress_EnergyConsumption_Value")
+                        .HasColumnType("decimal(10, 3)");
+
+                    b.Property<int?>("Ress_RawMaterial_Critical")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Ress_RawMaterial_SocialEcological")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Ress_Renewable_Choice")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Ress_SignificantAreas")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Ress_WaterConsumption")
+                        .HasColumnType("int");
+
+                    b.Property<decimal?>("Ress_WaterConsumption_Value")
+                        .HasColumnType("decimal(13, 3)");
+
+                    b.Property<int?>("RoleId")
+                        .HasColumnType("int");
+
+                    b.Property<DateTime?>("RowVersion")
+                        .IsConcurrencyToken()
+                        .ValueGeneratedOnAddOrUpdate()
+                        .HasColumnType("timestamp(6)");
+
+                    b.Property<bool>("SinList")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("StrukturverwandtList")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<string>("SubstanceName")
+                        .HasColumnType("varchar(500)");
+
+                    b.Property<int?>("Substitution_Availability")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_ChemicalProperties")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_ComplexityDispensability")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_ComplexityPurpose")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_ComplexityPurposeMixture")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_Integration")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_NumberOfSubstances")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_Reason")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_Regulatory")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_Requirement")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Substitution_Specific")
+                        .HasColumnType("int");
+
+                    b.Property<Guid?>("SupplierId")
+                        .HasColumnType("char(36)");
+
+                    b.Property<Guid?>("UseCaseId")
+                        .HasColumnType("char(36)");
+
+                    b.Property<Guid>("UserId")
+                        .HasColumnType("char(36)");
+
+                    b.Property<bool>("VPVB")
+                        .HasColumnType("tinyint(1)");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("SupplierId");
+
+                    b.ToTable("Substance");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.Substance_HPhrase", b =>
+                {
+                    b.Property<int>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("int");
+
+                    b.Property<string>("HPhraseId")
+                        .HasColumnType("varchar(10)");
+
+                    b.Property<Guid>("SubstanceId")
+                        .HasColumnType("char(36)");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("HPhraseId");
+
+                    b.HasIndex("SubstanceId");
+
+                    b.ToTable("Substance_HPhrase");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.Supplier", b =>
+                {
+                    b.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("char(36)");
+
+                    b.Property<int>("ResponsibilityEnvironment")
+                        .HasColumnType("int");
+
+                    b.Property<int>("ResponsibilitySocial")
+                        .HasColumnType("int");
+
+                    b.Property<int>("ResponsibilityWorker")
+                        .HasColumnType("int");
+
+                    b.Property<string>("SupplierName")
+                        .HasColumnType("varchar(500)");
+
+                    b.Property<Guid>("UserId")
+                        .HasColumnType("char(36)");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("Supplier");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.UseCase", b =>
+                {
+                    b.Property<Guid>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("char(36)");
+
+                    b.Property<int?>("Expo_AmountConsumer")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountEnvironmentFormulation")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountEnvironmentProcessing")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountEnvironmentUse")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountReachRegistration")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountWorkingPlace")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_AmountWorkingPlaceFormulation")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_ConsumerFrequencyOfUsage")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Consumer_Service_Properties")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Consumer_UsageWithIntegration_Properties")
+                        .HasColumnType("int");
+
+                    b.Property<bool?>("Expo_Env_1900_Professional")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_1910_Water")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_1920_Water")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_2000_Environment")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_2010_WasteWater")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_2020_Environment")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_2030_ProfessionalUser")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_2040_Water")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_2050_ClosedProcess")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_2060_Water")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_2070_ClosedProcess")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3002_Consumer")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3010_Inside")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3020_Water")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3030_Environment")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3040_ProfessionalUser")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3050_Water")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3060_ClosedProcess")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3070_Temperature")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3080_Water")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3090_ClosedProcess")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_3100_Temperature")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_4002_ProfessionalUse")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_4010_Water")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_4020_Temperature")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_4030_Water")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_4040_ClosedProcess")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_4050_DustTemperature")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_5002_Environment")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_5010_Interior")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_5020_Bound")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_5030_WaterIntensive")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_5040_WaterTemporarily")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_5050_Bound")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_5060_WaterIntensive")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_6002_Reuse")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_6010_DangerousWaste")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_6020_Recycling")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_6030_DisposalChannel")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_6040_Paper")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool?>("Expo_Env_6050_GlasMetal")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<int?>("Expo_EnvironmentStabilityAir")
+                        .HasColumnType("int");
+
+                    b.Property<bool>("Expo_Formulation")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("Expo_Processing")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("Expo_Relevance_1_Formulation")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<int?>("Expo_Relevance_21_Details")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Relevance_22_Details")
+                        .HasColumnType("int");
+
+                    b.Property<bool>("Expo_Relevance_2_IsProcessAid")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<int?>("Expo_Relevance_CommercialConsumer")
+                        .HasColumnType("int");
+
+                    b.Property<bool>("Expo_Relevance_NoProcessing")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("Expo_Service")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("Expo_Use")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("Expo_UseIntegration")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<bool>("Expo_Waste")
+                        .HasColumnType("tinyint(1)");
+
+                    b.Property<int?>("Expo_WorkerFrequencyOfUsage")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Formulation_Aerosol")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Formulation_ClosedProcess")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Formulation_Manual")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Formulation_Mechanical")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Formulation_Temperature")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Laboratory")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Processing_Aerosol")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Processing_ClosedProcess")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Processing_Manual")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Processing_Mechanical")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Processing_Temperature")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Service_Szenario")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Service_UseAsConsumer")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_UsageWithIntegration_Aerosol")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_UsageWithIntegration_ClosedProcess")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_UsageWithIntegration_Manual")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_UsageWithIntegration_Mechanical")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_UsageWithIntegration_Temperature")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Usage_Aerosol")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Usage_ClosedProcess")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Usage_Manual")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Usage_Mechanical")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Usage_Temperature")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Waste_Aerosol")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Waste_ClosedProcess")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Waste_Manual")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Waste_Mechanical")
+                        .HasColumnType("int");
+
+                    b.Property<int?>("Expo_Worker_Waste_Temperature")
+                        .HasColumnType("int");
+
+                    b.Property<string>("UseCaseName")
+                        .HasColumnType("longtext");
+
+                    b.Property<Guid>("UserId")
+                        .HasColumnType("char(36)");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("UseCases");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.MixtureSubstance", b =>
+                {
+                    b.HasOne("ChemSelectLib.DbModel.Mixture", "Mixture")
+                        .WithMany("MixtureSubstances")
+                        .HasForeignKey("MixtureId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+
+                    b.HasOne("ChemSelectLib.DbModel.Substance", "Substance")
+                        .WithMany()
+                        .HasForeignKey("SubstanceId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+
+                    b.Navigation("Mixture");
+
+                    b.Navigation("Substance");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.Mixture_HPhrase", b =>
+                {
+                    b.HasOne("ChemSelectLib.DbModel.HPhrase", "HPhrase")
+                        .WithMany()
+                        .HasForeignKey("HPhraseId");
+
+                    b.HasOne("ChemSelectLib.DbModel.Mixture", "Mixture")
+                        .WithMany("Mixture_HPhrases")
+                        .HasForeignKey("MixtureId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+
+                    b.Navigation("HPhrase");
+
+                    b.Navigation("Mixture");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.Substance", b =>
+                {
+                    b.HasOne("ChemSelectLib.DbModel.Supplier", "Supplier")
+                        .WithMany()
+                        .HasForeignKey("SupplierId");
+
+                    b.Navigation("Supplier");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.Substance_HPhrase", b =>
+                {
+                    b.HasOne("ChemSelectLib.DbModel.HPhrase", "HPhrase")
+                        .WithMany()
+                        .HasForeignKey("HPhraseId");
+
+                    b.HasOne("ChemSelectLib.DbModel.Substance", "Substance")
+                        .WithMany("Substance_HPhrases")
+                        .HasForeignKey("SubstanceId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+
+                    b.Navigation("HPhrase");
+
+                    b.Navigation("Substance");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.Mixture", b =>
+                {
+                    b.Navigation("MixtureSubstances");
+
+                    b.Navigation("Mixture_HPhrases");
+                });
+
+            modelBuilder.Entity("ChemSelectLib.DbModel.Substance", b =>
+                {
+                    b.Navigation("Substance_HPhrases");
+                });
+#pragma warning restore 612, 618
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace ChemSelectUI.Services;
+
+public class ChemSelectUI
+{
+
+}
