@@ -19,6 +19,7 @@ using NLog.Extensions.Logging;
 using NLog.Web;
 using Microsoft.Extensions.DependencyInjection;
 using ChemSelectLib.ViewModel;
+using NLog;
 using static NLog.LogManager;
 
 namespace ChemSelectAPI
@@ -152,6 +153,11 @@ namespace ChemSelectAPI
         public static void DBInitialize(ChemSelectContext context)
         {
             string currentDirectory = System.IO.Directory.GetCurrentDirectory();
+
+            // Add the H-phrases of the base data that the table does not hold yet
+            var storedIds = context.HPhrases.Select(x => x.Id).ToList();
+            var hPhrases = LoadJson(Path.Combine(currentDirectory, "DataSource/BaseData/H_Saetze.json"));
+            ChemSelectApi.Controllers.HPhraseController.PutHPhrases(context, hPhrases.Where(x => !storedIds.Contains(x.Id)).ToList());
         }
 
 

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Mvc;
 using System.Text.Json;
 using AZC = ChemSelectLib;
 using Microsoft.AspNetCore.Razor;
-using NugetEposNowClient.Controllers;
 
 
 namespace ChemSelectAPI.Controllers

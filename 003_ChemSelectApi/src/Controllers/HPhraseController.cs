@@ -1,4 +1,3 @@
-using ChemSelectAPI.BaseData;
 using ChemSelectAPI.Database;
 using ChemSelectLib.DbModel;
 using ChemSelectLib.ViewModel;

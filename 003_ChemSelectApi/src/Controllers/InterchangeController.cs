@@ -1,7 +1,6 @@
 using ChemSelectAPI.Database;
 using ChemSelectLib.DbModel;
 using ChemSelectLib.Interchange;
-using ChemSelectLib.Static;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;

@@ -2,7 +2,6 @@ using ChemSelectLib.ViewModel;
 using ChemSelectAPI.Database;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
-using ChemSelectLib.Model;
 using System.Text.Json;
 
 namespace ChemSelectAPI.Controllers

@@ -25,7 +25,7 @@ namespace ChemSelectAPI.Controllers
         {
             try
             {
-                string json = System.IO.File.ReadAllText("DataSource/BaseData/Treibhauspotenzial.json");
+                string json = System.IO.File.ReadAllText("DataSource/BaseData/TreibhauspotenzialList.json");
                 if (json != null)
                 {
                     List<TreibhauspotenzialListViewModel>? result = JsonSerializer.Deserialize<List<TreibhauspotenzialListViewModel>>(json);

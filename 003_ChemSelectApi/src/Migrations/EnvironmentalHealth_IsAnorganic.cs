@@ -44,6 +44,39 @@ namespace ChemSelectAPI.Migrations
                 type: "tinyint(1)",
                 nullable: false,
                 defaultValue: false);
+
+            migrationBuilder.AddColumn<int>(
+                name: "Env_Endokrin",
+                table: "Substance",
+                type: "int",
+                nullable: true);
+
+            migrationBuilder.AlterColumn<decimal>(
+                name: "Env_Aquatox_Acute_Value",
+                table: "Substance",
+                type: "decimal(12,7)",
+                nullable: true,
+                oldClrType: typeof(decimal),
+                oldType: "decimal(6,2)",
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<decimal>(
+                name: "Env_Aquatox_Chronic_Value",
+                table: "Substance",
+                type: "decimal(12,7)",
+                nullable: true,
+                oldClrType: typeof(decimal),
+                oldType: "decimal(6,2)",
+                oldNullable: true);
+
+            migrationBuilder.AlterColumn<decimal>(
+                name: "Env_PBT_Toxicity_Value",
+                table: "Substance",
+                type: "decimal(8,4)",
+                nullable: true,
+                oldClrType: typeof(decimal),
+                oldType: "decimal(8,2)",
+                oldNullable: true);
         }
 
         /// <inheritdoc />
@@ -53,6 +86,10 @@ namespace ChemSelectAPI.Migrations
             // back with false in every row.
             migrationBuilder.DropColumn(
                 name: "Env_IsAnorganic",
+                table: "Substance");
+
+            migrationBuilder.DropColumn(
+                name: "Env_Endokrin",
                 table: "Substance");
 
             // Undoes the computed-column value generation that Up added to RowVersion. Type,

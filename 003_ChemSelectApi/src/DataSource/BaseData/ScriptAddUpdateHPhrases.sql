@@ -1,0 +1,11 @@
+-- Adds the hazard classes for endocrine disruption, PBT/vPvB and PMT/vPvM (EUH380-EUH451) and updates them where they exist
+INSERT INTO `HPhrase` (`Id`, `HSatz`, `Serie`, `HSatzTextId`, `HSatzText`, `PcRisk`, `HumanRisk_CMR`, `HumanRisk_Hormone`, `HumanRisk_Dermal`, `HumanRisk_Other`, `EnvRisk_AquaToxAndOzone`, `EnvRisk_PBTAndLongRangeTransport`, `EnvRisk_PMT`, `EnvRisk_Hormone`) VALUES
+('EUH380', 'EUH380', '300', 'EUH380', 'Kann beim Menschen endokrine Störungen verursachen.', NULL, NULL, 5, NULL, NULL, NULL, NULL, NULL, NULL),
+('EUH381', 'EUH381', '300', 'EUH381', 'Steht in dem Verdacht, beim Menschen endokrine Störungen zu verursachen.', NULL, NULL, 3, NULL, NULL, NULL, NULL, NULL, NULL),
+('EUH430', 'EUH430', '400', 'EUH430', 'Kann endokrine Störungen in der Umwelt verursachen.', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 5),
+('EUH431', 'EUH431', '400', 'EUH431', 'Steht in dem Verdacht, endokrine Störungen in der Umwelt zu verursachen.', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 3),
+('EUH440', 'EUH440', '400', 'EUH440', 'Anreicherung in der Umwelt und in lebenden Organismen einschließlich Menschen.', NULL, NULL, NULL, NULL, NULL, NULL, 5, NULL, NULL),
+('EUH441', 'EUH441', '400', 'EUH441', 'Starke Anreicherung in der Umwelt und in lebenden Organismen einschließlich Menschen.', NULL, NULL, NULL, NULL, NULL, NULL, 5, NULL, NULL),
+('EUH450', 'EUH450', '400', 'EUH450', 'Kann lang anhaltende und diffuse Verschmutzung von Wasserressourcen verursachen.', NULL, NULL, NULL, NULL, NULL, NULL, NULL, 5, NULL),
+('EUH451', 'EUH451', '400', 'EUH451', 'Kann sehr lang anhaltende und diffuse Verschmutzung von Wasserressourcen verursachen.', NULL, NULL, NULL, NULL, NULL, NULL, NULL, 5, NULL)
+ON DUPLICATE KEY UPDATE `HSatz` = VALUES(`HSatz`), `Serie` = VALUES(`Serie`), `HSatzTextId` = VALUES(`HSatzTextId`), `HSatzText` = VALUES(`HSatzText`), `PcRisk` = VALUES(`PcRisk`), `HumanRisk_CMR` = VALUES(`HumanRisk_CMR`), `HumanRisk_Hormone` = VALUES(`HumanRisk_Hormone`), `HumanRisk_Dermal` = VALUES(`HumanRisk_Dermal`), `HumanRisk_Other` = VALUES(`HumanRisk_Other`), `EnvRisk_AquaToxAndOzone` = VALUES(`EnvRisk_AquaToxAndOzone`), `EnvRisk_PBTAndLongRangeTransport` = VALUES(`EnvRisk_PBTAndLongRangeTransport`), `EnvRisk_PMT` = VALUES(`EnvRisk_PMT`), `EnvRisk_Hormone` = VALUES(`EnvRisk_Hormone`);
