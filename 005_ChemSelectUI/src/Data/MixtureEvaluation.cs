@@ -10,6 +10,16 @@ namespace ChemSelectUI.Data
 {
     public class MixtureEvaluation
     {
+        /// <summary>
+        /// Colour codes of the evaluation.
+        /// </summary>
+        public enum EvaluationColor { Loading = -2, White = -1, Green = 1, Yellow = 3, Pink = 4, Red = 5 }
+
+        /// <summary>
+        /// Colour codes of the substitution check; Black (pink code) means not enough information.
+        /// </summary>
+        public enum ColorOptions { White = -1, Green = 1, Black = 4, Red = 5 }
+
         private IDataService _dataService;
 
         private SubstanceEvaluation _subsEvaluation;
@@ -215,12 +225,11 @@ namespace ChemSelectUI.Data
             decimal sumYellow = (listMixtureColors.Where(x => x.Color == 3).Sum(x => x.Share));
             decimal sumGreen = (listMixtureColors.Where(x => x.Color == 1).Sum(x => x.Share));
 
-            // Pink is missing from the denominator, so pink shares raise the score above what an
-            // average would give. If only pink (or nothing) is present, the denominator is 0 and
-            // this throws. Example: red 20, yellow 30, green 50 gives (100 + 90 + 50) / 100 = 2.4,
+            // If no counted colour is present, the denominator is 0 and this throws.
+            // Example: red 20, yellow 30, green 50 gives (100 + 90 + 50) / 100 = 2.4,
             // so the result is yellow.
             decimal resultCalc = (sumRed * 5 + sumPink * 4 + sumYellow * 3 + sumGreen) /
-                (sumRed + sumYellow + sumGreen);
+                (sumRed + sumPink + sumYellow + sumGreen);
 
             int result = -2;
 
@@ -1189,7 +1198,7 @@ namespace ChemSelectUI.Data
         /// match. A null or "null" condition matches anything, and colour lists are
         /// comma-separated. The file is read on every call, and a missing file throws.
         /// </summary>
-        public (int, string) EvaluationManagerReport(MixtureViewModel Mixture, string Target)
+        public (int wert, string bewertungText) EvaluationManagerReport(MixtureViewModel Mixture, string Target)
         {
             bool? IsPersistent = null;
             string strModule = "";

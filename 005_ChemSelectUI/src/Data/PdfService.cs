@@ -873,9 +873,8 @@ namespace ChemSelectUI.Data
             tf4.DrawString(_locService.Localize("SD_Profile_LifeCycleDetails"), fontContentHeader, XBrushes.Black, rect5, XStringFormats.TopLeft);
             sb.End(); //P
 
-            // Compares against the SubstanceEvaluation enum. The mixture report uses the
-            // MixtureEvaluation enum for the same check.
-            if (Substance.Evaluation_PC == (int)SubstanceEvaluation.EvaluationColor.Red)
+            // Compares against the MixtureEvaluation colour enum, as the mixture report does.
+            if (Substance.Evaluation_PC == (int)MixtureEvaluation.EvaluationColor.Red)
             {
                 // Text PC warning
                 startYP2 += 30;
@@ -940,7 +939,7 @@ namespace ChemSelectUI.Data
             XBrush textBrush = XBrushes.Black;
             // The digit is drawn in white for the White and Green enum values. GetBrush has no
             // White case, so White values sit on the grey default fill.
-            if (substanceValue == (int)SubstanceEvaluation.EvaluationColor.White || substanceValue == (int)SubstanceEvaluation.EvaluationColor.Green)
+            if (substanceValue == (int)MixtureEvaluation.EvaluationColor.White || substanceValue == (int)MixtureEvaluation.EvaluationColor.Green)
             {
                 textBrush = XBrushes.White;
             }
@@ -1878,7 +1877,7 @@ namespace ChemSelectUI.Data
             double centerY = positionY - 13 + (roundSize - sizeOfSValue.Height) / 2 + sizeOfSValue.Height - 2; // - 2 fits best
                                                                                                                // Text Schriftfarbe
             XBrush textBrush = XBrushes.Black;
-            if (itemValue == (int)SubstanceEvaluation.EvaluationColor.White || itemValue == (int)SubstanceEvaluation.EvaluationColor.Green)
+            if (itemValue == (int)MixtureEvaluation.EvaluationColor.White || itemValue == (int)MixtureEvaluation.EvaluationColor.Green)
             {
                 textBrush = XBrushes.White;
             }
@@ -1940,20 +1939,20 @@ namespace ChemSelectUI.Data
             XBrush xBrush;
             switch (value)
             {
-                case (int)SubstanceEvaluation.EvaluationColor.Green:
+                case (int)MixtureEvaluation.EvaluationColor.Green:
                     xBrush = XBrushes.Green;
                     break;
-                case (int)SubstanceEvaluation.EvaluationColor.Yellow:
+                case (int)MixtureEvaluation.EvaluationColor.Yellow:
                     // Yellow uses a custom RGB colour rather than XBrushes.Yellow.
                     xBrush = new XSolidBrush(XColor.FromArgb(254, 219, 0));
                     break;
-                case (int)SubstanceEvaluation.EvaluationColor.Red:
+                case (int)MixtureEvaluation.EvaluationColor.Red:
                     xBrush = XBrushes.Red;
                     break;
-                case (int)SubstanceEvaluation.EvaluationColor.Pink:
+                case (int)MixtureEvaluation.EvaluationColor.Pink:
                     xBrush = XBrushes.Pink;
                     break;
-                case (int)SubstanceEvaluation.EvaluationColor.Loading:
+                case (int)MixtureEvaluation.EvaluationColor.Loading:
                     xBrush = XBrushes.LightBlue;
                     break;
                 default:

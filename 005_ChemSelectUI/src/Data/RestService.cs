@@ -1,8 +1,5 @@
 using ChemSelectLib;
-using ChemSelectLib.Entities;
-using ChemSelectLib.Helpers;
 using ChemSelectLib.Interchange;
-using ChemSelectLib.Migrations;
 using ChemSelectLib.ViewModel;
 using ChemSelectUI.Services;
 using Microsoft.AspNetCore.Components.Forms;

@@ -543,7 +543,7 @@ namespace ChemSelectUI.Data
 		/// space-joined string. Star markers are stripped from both. Any failure is logged and
 		/// yields empty results.
 		/// </summary>
-		public async Task<(string[], string)> CheckClpList(string casNo, string ecNo)
+		public async Task<(string[] HStatements, string)> CheckClpList(string casNo, string ecNo)
 		{
 			try
 			{	

@@ -5,8 +5,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using ChemSelectUI.Data;
 using ChemSelectUI.Services;
-using ChemSelectLib.Consts;
-using ChemSelectUI.CsvMaps;
 
 namespace ChemSelectUI.Pages
 {

@@ -18,7 +18,6 @@ using CsvHelper;
 using System.Text.Json;
 using CsvHelper.Configuration.Attributes;
 using System.Data;
-using Org.BouncyCastle.Crypto;
 using Microsoft.Extensions.Primitives;
 using System.Linq;
 

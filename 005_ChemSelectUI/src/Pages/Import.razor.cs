@@ -14,7 +14,6 @@ using CsvHelper.Configuration;
 using CsvHelper;
 using System.Text.Json;
 using CsvHelper.Configuration.Attributes;
-using Org.BouncyCastle.Crypto;
 using Microsoft.Extensions.Primitives;
 
 namespace ChemSelectUI.Pages

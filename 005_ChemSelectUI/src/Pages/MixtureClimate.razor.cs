@@ -1,4 +1,3 @@
-using ChemSelectLib.Model;
 using ChemSelectLib.ViewModel;
 using ChemSelectUI.Data;
 using ChemSelectUI.Services;

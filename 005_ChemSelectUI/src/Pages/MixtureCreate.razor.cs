@@ -1,6 +1,5 @@
 #nullable disable
 
-using ChemSelectLib.Model;
 using ChemSelectLib.ViewModel;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -1,5 +1,4 @@
 using Blazored.LocalStorage;
-using ChemSelectLib.Code;
 using ChemSelectLib.ViewModel;
 using ChemSelectUI.Data;
 using ChemSelectUI.Services;

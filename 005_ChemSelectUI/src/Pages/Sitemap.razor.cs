@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Identity.UI.Services;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using ChemSelectUI.Areas.Identity;
 using ChemSelectUI.Services;
 using ChemSelectUI.Data;
 using System.Runtime.Intrinsics.Arm;

@@ -1,5 +1,4 @@
 using ChemSelectLib;
-using ChemSelectLib.Data;
 using ChemSelectLib.ViewModel;
 using ChemSelectUI.Data;
 using ChemSelectUI.Services;

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using static ChemSelectLib.Globals;
 using static ChemSelectUI.Data.SubstanceEvaluation;
 
 

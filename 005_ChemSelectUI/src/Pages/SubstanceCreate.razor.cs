@@ -9,7 +9,6 @@ using System.Net.Http.Headers;
 using CsvHelper.Configuration.Attributes;
 using System.ComponentModel.DataAnnotations;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
-using ChemSelectLib.Entity;
 
 namespace ChemSelectUI.Pages
 {

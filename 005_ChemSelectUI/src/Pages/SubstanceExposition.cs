@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using ChemSelectLib.ViewModel;
 using ChemSelectUI.Data;
 using ChemSelectUI.Services;
@@ -491,7 +492,14 @@ namespace ChemSelectUI.Pages
                                         // calls CalculateFactors. That recalculates the ratings
                                         // and saves the substance, so each single change triggers
                                         // a save.
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_0(__builder3, 219, 220, "selectGasRelease", 221, "form-select form-select-sm", 222, !Substance.IsGas, 223, Substance.Expo_GasRelease, 224, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_GasRelease = __value; CalculateFactors(); }, Substance.Expo_GasRelease)), 225, () => Substance.Expo_GasRelease, 226, (__builder4) =>
+                                        __builder3.OpenComponent<InputSelect<int?>>(219);
+                                        __builder3.AddComponentParameter(220, "id", "selectGasRelease");
+                                        __builder3.AddComponentParameter(221, "class", "form-select form-select-sm");
+                                        __builder3.AddComponentParameter(222, "disabled", !Substance.IsGas);
+                                        __builder3.AddComponentParameter(223, "Value", Substance.Expo_GasRelease);
+                                        __builder3.AddComponentParameter(224, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_GasRelease = __value; CalculateFactors(); }, Substance.Expo_GasRelease)));
+                                        __builder3.AddComponentParameter(225, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_GasRelease));
+                                        __builder3.AddComponentParameter(226, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PickListGasRelease != null)
                                             {
@@ -504,7 +512,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                     }
                                 }
                                 ));
@@ -519,7 +528,13 @@ namespace ChemSelectUI.Pages
                                 __builder2.AddAttribute(237, "ChildContent", (RenderFragment)((__builder3) =>
                                 {
                                     {
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_1(__builder3, 238, 239, "selectConcentrationInmixtureGas", 240, "form-select form-select-sm", 241, Substance.Expo_ConcentrationMixture, 242, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_ConcentrationMixture = __value; CalculateFactors(); }, Substance.Expo_ConcentrationMixture)), 243, () => Substance.Expo_ConcentrationMixture, 244, (__builder4) =>
+                                        __builder3.OpenComponent<InputSelect<int?>>(238);
+                                        __builder3.AddComponentParameter(239, "id", "selectConcentrationInmixtureGas");
+                                        __builder3.AddComponentParameter(240, "class", "form-select form-select-sm");
+                                        __builder3.AddComponentParameter(241, "Value", Substance.Expo_ConcentrationMixture);
+                                        __builder3.AddComponentParameter(242, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_ConcentrationMixture = __value; CalculateFactors(); }, Substance.Expo_ConcentrationMixture)));
+                                        __builder3.AddComponentParameter(243, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_ConcentrationMixture));
+                                        __builder3.AddComponentParameter(244, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PickListConcentrationMixture != null)
                                             {
@@ -532,7 +547,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                     }
                                 }
                                 ));
@@ -548,7 +564,14 @@ namespace ChemSelectUI.Pages
                                 __builder2.AddAttribute(256, "ChildContent", (RenderFragment)((__builder3) =>
                                 {
                                     {
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_2(__builder3, 257, 258, "selectConcentrationInProductGas", 259, "labelConcentrationInProductHelpGas", 260, "form-select form-select-sm", 261, Substance.Expo_ConcentrationProduct, 262, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_ConcentrationProduct = __value; CalculateFactors(); }, Substance.Expo_ConcentrationProduct)), 263, () => Substance.Expo_ConcentrationProduct, 264, (__builder4) =>
+                                        __builder3.OpenComponent<InputSelect<int?>>(257);
+                                        __builder3.AddComponentParameter(258, "id", "selectConcentrationInProductGas");
+                                        __builder3.AddComponentParameter(259, "aria-describedby", "labelConcentrationInProductHelpGas");
+                                        __builder3.AddComponentParameter(260, "class", "form-select form-select-sm");
+                                        __builder3.AddComponentParameter(261, "Value", Substance.Expo_ConcentrationProduct);
+                                        __builder3.AddComponentParameter(262, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_ConcentrationProduct = __value; CalculateFactors(); }, Substance.Expo_ConcentrationProduct)));
+                                        __builder3.AddComponentParameter(263, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_ConcentrationProduct));
+                                        __builder3.AddComponentParameter(264, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PickListConcentrationProduct != null)
                                             {
@@ -561,7 +584,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                         __builder3.AddContent(268, "\r\n                                            ");
                                         __builder3.OpenElement(269, "span");
                                         __builder3.AddAttribute(270, "style", "font-size:x-small; color:darkred;");
@@ -583,10 +607,17 @@ namespace ChemSelectUI.Pages
                                 __builder2.AddAttribute(280, "ChildContent", (RenderFragment)((__builder3) =>
                                 {
                                     {
-                                        // The select receives Env_IsAnorganic at this argument
-                                        // position, and the remark below switches text on the same
-                                        // flag.
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_3(__builder3, 281, 282, "selectDegradabilityB", 283, Substance.Env_IsAnorganic, 284, "labelDegradabilityHelpB", 285, "form-select form-select-sm", 286, Substance.Env_PBT_Degradability, 287, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Env_PBT_Degradability = __value; CalculateFactors(); }, Substance.Env_PBT_Degradability)), 288, () => Substance.Env_PBT_Degradability, 289, (__builder4) =>
+                                        // The select is disabled while Env_IsAnorganic is set, and
+                                        // the remark below switches text on the same flag.
+                                        __builder3.OpenComponent<InputSelect<int?>>(281);
+                                        __builder3.AddComponentParameter(282, "id", "selectDegradabilityB");
+                                        __builder3.AddComponentParameter(283, "disabled", Substance.Env_IsAnorganic);
+                                        __builder3.AddComponentParameter(284, "aria-describedby", "labelDegradabilityHelpB");
+                                        __builder3.AddComponentParameter(285, "class", "form-select form-select-sm");
+                                        __builder3.AddComponentParameter(286, "Value", Substance.Env_PBT_Degradability);
+                                        __builder3.AddComponentParameter(287, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Env_PBT_Degradability = __value; CalculateFactors(); }, Substance.Env_PBT_Degradability)));
+                                        __builder3.AddComponentParameter(288, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Env_PBT_Degradability));
+                                        __builder3.AddComponentParameter(289, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PickListDegradability != null)
                                             {
@@ -602,7 +633,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                         if (Substance.Env_IsAnorganic)
                                         {
                                             __builder3.OpenElement(293, "p");
@@ -659,7 +691,13 @@ namespace ChemSelectUI.Pages
                                     __builder2.AddAttribute(317, "ChildContent", (RenderFragment)((__builder3) =>
                                     {
                                         {
-                                            global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_4(__builder3, 318, 319, "selectAmountWorkingPlaceFormulationGas", 320, "form-select form-select-sm", 321, Substance.Expo_AmountWorkingPlaceFormulation, 322, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountWorkingPlaceFormulation = __value; CalculateFactors(); }, Substance.Expo_AmountWorkingPlaceFormulation)), 323, () => Substance.Expo_AmountWorkingPlaceFormulation, 324, (__builder4) =>
+                                            __builder3.OpenComponent<InputSelect<int?>>(318);
+                                            __builder3.AddComponentParameter(319, "id", "selectAmountWorkingPlaceFormulationGas");
+                                            __builder3.AddComponentParameter(320, "class", "form-select form-select-sm");
+                                            __builder3.AddComponentParameter(321, "Value", Substance.Expo_AmountWorkingPlaceFormulation);
+                                            __builder3.AddComponentParameter(322, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountWorkingPlaceFormulation = __value; CalculateFactors(); }, Substance.Expo_AmountWorkingPlaceFormulation)));
+                                            __builder3.AddComponentParameter(323, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountWorkingPlaceFormulation));
+                                            __builder3.AddComponentParameter(324, "ChildContent", (RenderFragment)((__builder4) =>
                                             {
                                                 if (PickListAmountWorkingPlace != null)
                                                 {
@@ -672,7 +710,8 @@ namespace ChemSelectUI.Pages
                                                     }
                                                 }
                                             }
-                                            );
+                                            ));
+                                            __builder3.CloseComponent();
                                         }
                                     }
                                     ));
@@ -693,7 +732,13 @@ namespace ChemSelectUI.Pages
                                     __builder2.AddAttribute(340, "ChildContent", (RenderFragment)((__builder3) =>
                                     {
                                         {
-                                            global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_5(__builder3, 341, 342, "selectAmountEnvironmentFormulationGas", 343, "form-select form-select-sm", 344, Substance.Expo_AmountEnvironmentFormulation, 345, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentFormulation = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentFormulation)), 346, () => Substance.Expo_AmountEnvironmentFormulation, 347, (__builder4) =>
+                                            __builder3.OpenComponent<InputSelect<int?>>(341);
+                                            __builder3.AddComponentParameter(342, "id", "selectAmountEnvironmentFormulationGas");
+                                            __builder3.AddComponentParameter(343, "class", "form-select form-select-sm");
+                                            __builder3.AddComponentParameter(344, "Value", Substance.Expo_AmountEnvironmentFormulation);
+                                            __builder3.AddComponentParameter(345, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentFormulation = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentFormulation)));
+                                            __builder3.AddComponentParameter(346, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountEnvironmentFormulation));
+                                            __builder3.AddComponentParameter(347, "ChildContent", (RenderFragment)((__builder4) =>
                                             {
                                                 if (PickListAmountEnvironmentFormulation != null)
                                                 {
@@ -706,7 +751,8 @@ namespace ChemSelectUI.Pages
                                                     }
                                                 }
                                             }
-                                            );
+                                            ));
+                                            __builder3.CloseComponent();
                                         }
                                     }
                                     ));
@@ -741,7 +787,13 @@ namespace ChemSelectUI.Pages
                                         __builder2.AddAttribute(362, "ChildContent", (RenderFragment)((__builder3) =>
                                         {
                                             {
-                                                global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_6(__builder3, 363, 364, "selectAmountWorkingPlaceGas", 365, "form-select form-select-sm", 366, Substance.Expo_AmountWorkingPlace, 367, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountWorkingPlace = __value; CalculateFactors(); }, Substance.Expo_AmountWorkingPlace)), 368, () => Substance.Expo_AmountWorkingPlace, 369, (__builder4) =>
+                                                __builder3.OpenComponent<InputSelect<int?>>(363);
+                                                __builder3.AddComponentParameter(364, "id", "selectAmountWorkingPlaceGas");
+                                                __builder3.AddComponentParameter(365, "class", "form-select form-select-sm");
+                                                __builder3.AddComponentParameter(366, "Value", Substance.Expo_AmountWorkingPlace);
+                                                __builder3.AddComponentParameter(367, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountWorkingPlace = __value; CalculateFactors(); }, Substance.Expo_AmountWorkingPlace)));
+                                                __builder3.AddComponentParameter(368, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountWorkingPlace));
+                                                __builder3.AddComponentParameter(369, "ChildContent", (RenderFragment)((__builder4) =>
                                                 {
                                                     if (PickListAmountWorkingPlace != null)
                                                     {
@@ -754,7 +806,8 @@ namespace ChemSelectUI.Pages
                                                         }
                                                     }
                                                 }
-                                                );
+                                                ));
+                                                __builder3.CloseComponent();
                                             }
                                         }
                                         ));
@@ -779,7 +832,13 @@ namespace ChemSelectUI.Pages
                                         __builder2.AddAttribute(384, "ChildContent", (RenderFragment)((__builder3) =>
                                         {
                                             {
-                                                global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_7(__builder3, 385, 386, "selectAmountConsumerGas", 387, "form-select form-select-sm", 388, Substance.Expo_AmountConsumer, 389, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountConsumer = __value; CalculateFactors(); }, Substance.Expo_AmountConsumer)), 390, () => Substance.Expo_AmountConsumer, 391, (__builder4) =>
+                                                __builder3.OpenComponent<InputSelect<int?>>(385);
+                                                __builder3.AddComponentParameter(386, "id", "selectAmountConsumerGas");
+                                                __builder3.AddComponentParameter(387, "class", "form-select form-select-sm");
+                                                __builder3.AddComponentParameter(388, "Value", Substance.Expo_AmountConsumer);
+                                                __builder3.AddComponentParameter(389, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountConsumer = __value; CalculateFactors(); }, Substance.Expo_AmountConsumer)));
+                                                __builder3.AddComponentParameter(390, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountConsumer));
+                                                __builder3.AddComponentParameter(391, "ChildContent", (RenderFragment)((__builder4) =>
                                                 {
                                                     if (PickListAmountConsumer != null)
                                                     {
@@ -792,7 +851,8 @@ namespace ChemSelectUI.Pages
                                                         }
                                                     }
                                                 }
-                                                );
+                                                ));
+                                                __builder3.CloseComponent();
                                             }
                                         }
                                         ));
@@ -818,7 +878,13 @@ namespace ChemSelectUI.Pages
                                             // This select binds Expo_AmountEnvironmentUse but
                                             // lists the options of picklist 413, the environment
                                             // formulation list.
-                                            global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_8(__builder3, 407, 408, "selectAmountEnvironmentUseNoIntegrationGas", 409, "form-select form-select-sm", 410, Substance.Expo_AmountEnvironmentUse, 411, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentUse = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentUse)), 412, () => Substance.Expo_AmountEnvironmentUse, 413, (__builder4) =>
+                                            __builder3.OpenComponent<InputSelect<int?>>(407);
+                                            __builder3.AddComponentParameter(408, "id", "selectAmountEnvironmentUseNoIntegrationGas");
+                                            __builder3.AddComponentParameter(409, "class", "form-select form-select-sm");
+                                            __builder3.AddComponentParameter(410, "Value", Substance.Expo_AmountEnvironmentUse);
+                                            __builder3.AddComponentParameter(411, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentUse = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentUse)));
+                                            __builder3.AddComponentParameter(412, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountEnvironmentUse));
+                                            __builder3.AddComponentParameter(413, "ChildContent", (RenderFragment)((__builder4) =>
                                             {
                                                 if (PickListAmountEnvironmentFormulation != null)
                                                 {
@@ -831,7 +897,8 @@ namespace ChemSelectUI.Pages
                                                     }
                                                 }
                                             }
-                                            );
+                                            ));
+                                            __builder3.CloseComponent();
                                         }
                                     }
                                     ));
@@ -861,7 +928,13 @@ namespace ChemSelectUI.Pages
                                     __builder2.AddAttribute(432, "ChildContent", (RenderFragment)((__builder3) =>
                                     {
                                         {
-                                            global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_9(__builder3, 433, 434, "selectAmountEnvironmentProcessingGas", 435, "form-select form-select-sm", 436, Substance.Expo_AmountEnvironmentProcessing, 437, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentProcessing = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentProcessing)), 438, () => Substance.Expo_AmountEnvironmentProcessing, 439, (__builder4) =>
+                                            __builder3.OpenComponent<InputSelect<int?>>(433);
+                                            __builder3.AddComponentParameter(434, "id", "selectAmountEnvironmentProcessingGas");
+                                            __builder3.AddComponentParameter(435, "class", "form-select form-select-sm");
+                                            __builder3.AddComponentParameter(436, "Value", Substance.Expo_AmountEnvironmentProcessing);
+                                            __builder3.AddComponentParameter(437, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentProcessing = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentProcessing)));
+                                            __builder3.AddComponentParameter(438, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountEnvironmentProcessing));
+                                            __builder3.AddComponentParameter(439, "ChildContent", (RenderFragment)((__builder4) =>
                                             {
                                                 if (PickListAmountEnvironmentProcessing != null)
                                                 {
@@ -874,7 +947,8 @@ namespace ChemSelectUI.Pages
                                                     }
                                                 }
                                             }
-                                            );
+                                            ));
+                                            __builder3.CloseComponent();
                                         }
                                     }
                                     ));
@@ -901,7 +975,13 @@ namespace ChemSelectUI.Pages
                                 __builder2.AddAttribute(475, "ChildContent", (RenderFragment)((__builder3) =>
                                 {
                                     {
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_10(__builder3, 476, 477, "selectUseCase", 478, "form-select form-select-sm", 479, Substance.UseCaseId, 480, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Guid>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.UseCaseId = __value; CalculateFactors(); }, Substance.UseCaseId)), 481, () => Substance.UseCaseId, 482, (__builder4) =>
+                                        __builder3.OpenComponent<InputSelect<Guid?>>(476);
+                                        __builder3.AddComponentParameter(477, "id", "selectUseCase");
+                                        __builder3.AddComponentParameter(478, "class", "form-select form-select-sm");
+                                        __builder3.AddComponentParameter(479, "Value", Substance.UseCaseId);
+                                        __builder3.AddComponentParameter(480, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Guid>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.UseCaseId = __value; CalculateFactors(); }, Substance.UseCaseId)));
+                                        __builder3.AddComponentParameter(481, "ValueExpression", (Expression<Func<Guid?>>)(() => Substance.UseCaseId));
+                                        __builder3.AddComponentParameter(482, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PicklistUseCases != null)
                                             {
@@ -920,7 +1000,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                     }
                                 }
                                 ));
@@ -935,7 +1016,13 @@ namespace ChemSelectUI.Pages
                                 __builder2.AddAttribute(496, "ChildContent", (RenderFragment)((__builder3) =>
                                 {
                                     {
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_11(__builder3, 497, 498, "selectConcentrationInmixture", 499, "form-select form-select-sm", 500, Substance.Expo_ConcentrationMixture, 501, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_ConcentrationMixture = __value; CalculateFactors(); }, Substance.Expo_ConcentrationMixture)), 502, () => Substance.Expo_ConcentrationMixture, 503, (__builder4) =>
+                                        __builder3.OpenComponent<InputSelect<int?>>(497);
+                                        __builder3.AddComponentParameter(498, "id", "selectConcentrationInmixture");
+                                        __builder3.AddComponentParameter(499, "class", "form-select form-select-sm");
+                                        __builder3.AddComponentParameter(500, "Value", Substance.Expo_ConcentrationMixture);
+                                        __builder3.AddComponentParameter(501, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_ConcentrationMixture = __value; CalculateFactors(); }, Substance.Expo_ConcentrationMixture)));
+                                        __builder3.AddComponentParameter(502, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_ConcentrationMixture));
+                                        __builder3.AddComponentParameter(503, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PickListConcentrationMixture != null)
                                             {
@@ -948,7 +1035,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                     }
                                 }
                                 ));
@@ -967,7 +1055,14 @@ namespace ChemSelectUI.Pages
                                         // The product concentration is editable only for product
                                         // use cases. For process aids, CalculateFactors keeps it
                                         // at 410001.
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_12(__builder3, 516, 517, "selectConcentrationInProduct", 518, !IsUseCaseProduct, 519, "form-select form-select-sm", 520, Substance.Expo_ConcentrationProduct, 521, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_ConcentrationProduct = __value; CalculateFactors(); }, Substance.Expo_ConcentrationProduct)), 522, () => Substance.Expo_ConcentrationProduct, 523, (__builder4) =>
+                                        __builder3.OpenComponent<InputSelect<int?>>(516);
+                                        __builder3.AddComponentParameter(517, "id", "selectConcentrationInProduct");
+                                        __builder3.AddComponentParameter(518, "disabled", !IsUseCaseProduct);
+                                        __builder3.AddComponentParameter(519, "class", "form-select form-select-sm");
+                                        __builder3.AddComponentParameter(520, "Value", Substance.Expo_ConcentrationProduct);
+                                        __builder3.AddComponentParameter(521, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_ConcentrationProduct = __value; CalculateFactors(); }, Substance.Expo_ConcentrationProduct)));
+                                        __builder3.AddComponentParameter(522, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_ConcentrationProduct));
+                                        __builder3.AddComponentParameter(523, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PickListConcentrationProduct != null)
                                             {
@@ -980,7 +1075,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                         __builder3.AddContent(527, "\r\n                                            ");
                                         __builder3.OpenElement(528, "span");
                                         __builder3.AddAttribute(529, "style", "font-size:x-small; color:darkred;");
@@ -1038,7 +1134,13 @@ namespace ChemSelectUI.Pages
                                         __builder2.AddAttribute(552, "ChildContent", (RenderFragment)((__builder3) =>
                                         {
                                             {
-                                                global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_13(__builder3, 553, 554, "selectAmountWorkingPlaceFormulation", 555, "form-select form-select-sm", 556, Substance.Expo_AmountWorkingPlaceFormulation, 557, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountWorkingPlaceFormulation = __value; CalculateFactors(); }, Substance.Expo_AmountWorkingPlaceFormulation)), 558, () => Substance.Expo_AmountWorkingPlaceFormulation, 559, (__builder4) =>
+                                                __builder3.OpenComponent<InputSelect<int?>>(553);
+                                                __builder3.AddComponentParameter(554, "id", "selectAmountWorkingPlaceFormulation");
+                                                __builder3.AddComponentParameter(555, "class", "form-select form-select-sm");
+                                                __builder3.AddComponentParameter(556, "Value", Substance.Expo_AmountWorkingPlaceFormulation);
+                                                __builder3.AddComponentParameter(557, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountWorkingPlaceFormulation = __value; CalculateFactors(); }, Substance.Expo_AmountWorkingPlaceFormulation)));
+                                                __builder3.AddComponentParameter(558, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountWorkingPlaceFormulation));
+                                                __builder3.AddComponentParameter(559, "ChildContent", (RenderFragment)((__builder4) =>
                                                 {
                                                     if (PickListAmountWorkingPlace != null)
                                                     {
@@ -1051,7 +1153,8 @@ namespace ChemSelectUI.Pages
                                                         }
                                                     }
                                                 }
-                                                );
+                                                ));
+                                                __builder3.CloseComponent();
                                             }
                                         }
                                         ));
@@ -1077,7 +1180,13 @@ namespace ChemSelectUI.Pages
                                         __builder2.AddAttribute(572, "ChildContent", (RenderFragment)((__builder3) =>
                                         {
                                             {
-                                                global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_14(__builder3, 573, 574, "selectAmountWorkingPlace", 575, "form-select form-select-sm", 576, Substance.Expo_AmountWorkingPlace, 577, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountWorkingPlace = __value; CalculateFactors(); }, Substance.Expo_AmountWorkingPlace)), 578, () => Substance.Expo_AmountWorkingPlace, 579, (__builder4) =>
+                                                __builder3.OpenComponent<InputSelect<int?>>(573);
+                                                __builder3.AddComponentParameter(574, "id", "selectAmountWorkingPlace");
+                                                __builder3.AddComponentParameter(575, "class", "form-select form-select-sm");
+                                                __builder3.AddComponentParameter(576, "Value", Substance.Expo_AmountWorkingPlace);
+                                                __builder3.AddComponentParameter(577, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountWorkingPlace = __value; CalculateFactors(); }, Substance.Expo_AmountWorkingPlace)));
+                                                __builder3.AddComponentParameter(578, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountWorkingPlace));
+                                                __builder3.AddComponentParameter(579, "ChildContent", (RenderFragment)((__builder4) =>
                                                 {
                                                     if (PickListAmountWorkingPlace != null)
                                                     {
@@ -1090,7 +1199,8 @@ namespace ChemSelectUI.Pages
                                                         }
                                                     }
                                                 }
-                                                );
+                                                ));
+                                                __builder3.CloseComponent();
                                             }
                                         }
                                         ));
@@ -1121,7 +1231,13 @@ namespace ChemSelectUI.Pages
                                         __builder2.AddAttribute(596, "ChildContent", (RenderFragment)((__builder3) =>
                                         {
                                             {
-                                                global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_15(__builder3, 597, 598, "selectAmountConsumer", 599, "form-select form-select-sm", 600, Substance.Expo_AmountConsumer, 601, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountConsumer = __value; CalculateFactors(); }, Substance.Expo_AmountConsumer)), 602, () => Substance.Expo_AmountConsumer, 603, (__builder4) =>
+                                                __builder3.OpenComponent<InputSelect<int?>>(597);
+                                                __builder3.AddComponentParameter(598, "id", "selectAmountConsumer");
+                                                __builder3.AddComponentParameter(599, "class", "form-select form-select-sm");
+                                                __builder3.AddComponentParameter(600, "Value", Substance.Expo_AmountConsumer);
+                                                __builder3.AddComponentParameter(601, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountConsumer = __value; CalculateFactors(); }, Substance.Expo_AmountConsumer)));
+                                                __builder3.AddComponentParameter(602, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountConsumer));
+                                                __builder3.AddComponentParameter(603, "ChildContent", (RenderFragment)((__builder4) =>
                                                 {
                                                     if (PickListAmountConsumer != null)
                                                     {
@@ -1134,7 +1250,8 @@ namespace ChemSelectUI.Pages
                                                         }
                                                     }
                                                 }
-                                                );
+                                                ));
+                                                __builder3.CloseComponent();
                                             }
                                         }
                                         ));
@@ -1166,7 +1283,13 @@ namespace ChemSelectUI.Pages
                                         __builder2.AddAttribute(620, "ChildContent", (RenderFragment)((__builder3) =>
                                         {
                                             {
-                                                global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_16(__builder3, 621, 622, "selectAmountEnvironmentFormulation", 623, "form-select form-select-sm", 624, Substance.Expo_AmountEnvironmentFormulation, 625, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentFormulation = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentFormulation)), 626, () => Substance.Expo_AmountEnvironmentFormulation, 627, (__builder4) =>
+                                                __builder3.OpenComponent<InputSelect<int?>>(621);
+                                                __builder3.AddComponentParameter(622, "id", "selectAmountEnvironmentFormulation");
+                                                __builder3.AddComponentParameter(623, "class", "form-select form-select-sm");
+                                                __builder3.AddComponentParameter(624, "Value", Substance.Expo_AmountEnvironmentFormulation);
+                                                __builder3.AddComponentParameter(625, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentFormulation = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentFormulation)));
+                                                __builder3.AddComponentParameter(626, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountEnvironmentFormulation));
+                                                __builder3.AddComponentParameter(627, "ChildContent", (RenderFragment)((__builder4) =>
                                                 {
                                                     if (PickListAmountEnvironmentFormulation != null)
                                                     {
@@ -1179,7 +1302,8 @@ namespace ChemSelectUI.Pages
                                                         }
                                                     }
                                                 }
-                                                );
+                                                ));
+                                                __builder3.CloseComponent();
                                             }
                                         }
                                         ));
@@ -1208,7 +1332,13 @@ namespace ChemSelectUI.Pages
                                             {
                                                 // The use amount here is also chosen from picklist
                                                 // 413.
-                                                global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_17(__builder3, 641, 642, "selectAmountEnvironmentUseNoIntegration", 643, "form-select form-select-sm", 644, Substance.Expo_AmountEnvironmentUse, 645, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentUse = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentUse)), 646, () => Substance.Expo_AmountEnvironmentUse, 647, (__builder4) =>
+                                                __builder3.OpenComponent<InputSelect<int?>>(641);
+                                                __builder3.AddComponentParameter(642, "id", "selectAmountEnvironmentUseNoIntegration");
+                                                __builder3.AddComponentParameter(643, "class", "form-select form-select-sm");
+                                                __builder3.AddComponentParameter(644, "Value", Substance.Expo_AmountEnvironmentUse);
+                                                __builder3.AddComponentParameter(645, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentUse = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentUse)));
+                                                __builder3.AddComponentParameter(646, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountEnvironmentUse));
+                                                __builder3.AddComponentParameter(647, "ChildContent", (RenderFragment)((__builder4) =>
                                                 {
                                                     if (PickListAmountEnvironmentFormulation != null)
                                                     {
@@ -1221,7 +1351,8 @@ namespace ChemSelectUI.Pages
                                                         }
                                                     }
                                                 }
-                                                );
+                                                ));
+                                                __builder3.CloseComponent();
                                                 __builder3.AddContent(651, "\r\n                                            ");
                                                 __builder3.OpenElement(652, "span");
                                                 __builder3.AddAttribute(653, "class", "fg-zenterix-dunkelfuchsia");
@@ -1240,7 +1371,13 @@ namespace ChemSelectUI.Pages
                                         __builder2.AddAttribute(661, "ChildContent", (RenderFragment)((__builder3) =>
                                         {
                                             {
-                                                global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_18(__builder3, 662, 663, "selectB1EmissionReduction", 664, "form-select form-select-sm", 665, Substance.Expo_AmountEnvironmentUseEmissionReduction, 666, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentUseEmissionReduction = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentUseEmissionReduction)), 667, () => Substance.Expo_AmountEnvironmentUseEmissionReduction, 668, (__builder4) =>
+                                                __builder3.OpenComponent<InputSelect<int?>>(662);
+                                                __builder3.AddComponentParameter(663, "id", "selectB1EmissionReduction");
+                                                __builder3.AddComponentParameter(664, "class", "form-select form-select-sm");
+                                                __builder3.AddComponentParameter(665, "Value", Substance.Expo_AmountEnvironmentUseEmissionReduction);
+                                                __builder3.AddComponentParameter(666, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentUseEmissionReduction = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentUseEmissionReduction)));
+                                                __builder3.AddComponentParameter(667, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountEnvironmentUseEmissionReduction));
+                                                __builder3.AddComponentParameter(668, "ChildContent", (RenderFragment)((__builder4) =>
                                             {
                                                 if (PickListAmountEnvironmentUseEmissionReduction != null)
                                                 {
@@ -1253,7 +1390,8 @@ namespace ChemSelectUI.Pages
                                                     }
                                                 }
                                             }
-                                            );
+                                            ));
+                                                __builder3.CloseComponent();
                                         }
                                     }
                                     ));
@@ -1278,7 +1416,14 @@ namespace ChemSelectUI.Pages
                                         __builder2.AddAttribute(683, "ChildContent", (RenderFragment)((__builder3) =>
                                         {
                                             {
-                                                global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_19(__builder3, 684, 685, "selectAmountEnvironmentProcessing", 686, "selectAmountEnvironmentalProcessingHelp", 687, "form-select form-select-sm", 688, Substance.Expo_AmountEnvironmentProcessing, 689, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentProcessing = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentProcessing)), 690, () => Substance.Expo_AmountEnvironmentProcessing, 691, (__builder4) =>
+                                                __builder3.OpenComponent<InputSelect<int?>>(684);
+                                                __builder3.AddComponentParameter(685, "id", "selectAmountEnvironmentProcessing");
+                                                __builder3.AddComponentParameter(686, "aria-describedby", "selectAmountEnvironmentalProcessingHelp");
+                                                __builder3.AddComponentParameter(687, "class", "form-select form-select-sm");
+                                                __builder3.AddComponentParameter(688, "Value", Substance.Expo_AmountEnvironmentProcessing);
+                                                __builder3.AddComponentParameter(689, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentProcessing = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentProcessing)));
+                                                __builder3.AddComponentParameter(690, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountEnvironmentProcessing));
+                                                __builder3.AddComponentParameter(691, "ChildContent", (RenderFragment)((__builder4) =>
                                             {
                                                 if (PickListAmountEnvironmentProcessing != null)
                                                 {
@@ -1291,7 +1436,8 @@ namespace ChemSelectUI.Pages
                                                     }
                                                 }
                                             }
-                                            );
+                                            ));
+                                                __builder3.CloseComponent();
                                         }
                                     }
                                     ));
@@ -1305,7 +1451,13 @@ namespace ChemSelectUI.Pages
                                         __builder2.AddAttribute(701, "ChildContent", (RenderFragment)((__builder3) =>
                                         {
                                             {
-                                                global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_20(__builder3, 702, 703, "selectB2IsConsumerProduct", 704, "form-select form-select-sm", 705, Substance.Expo_AmountEnvironmentProcessingConsumerProduct, 706, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentProcessingConsumerProduct = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentProcessingConsumerProduct)), 707, () => Substance.Expo_AmountEnvironmentProcessingConsumerProduct, 708, (__builder4) =>
+                                                __builder3.OpenComponent<InputSelect<int?>>(702);
+                                                __builder3.AddComponentParameter(703, "id", "selectB2IsConsumerProduct");
+                                                __builder3.AddComponentParameter(704, "class", "form-select form-select-sm");
+                                                __builder3.AddComponentParameter(705, "Value", Substance.Expo_AmountEnvironmentProcessingConsumerProduct);
+                                                __builder3.AddComponentParameter(706, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_AmountEnvironmentProcessingConsumerProduct = __value; CalculateFactors(); }, Substance.Expo_AmountEnvironmentProcessingConsumerProduct)));
+                                                __builder3.AddComponentParameter(707, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_AmountEnvironmentProcessingConsumerProduct));
+                                                __builder3.AddComponentParameter(708, "ChildContent", (RenderFragment)((__builder4) =>
                                             {
                                                 if (PickListAmountEnvironmentProcessingConsumerProduct != null)
                                                 {
@@ -1318,7 +1470,8 @@ namespace ChemSelectUI.Pages
                                                     }
                                                 }
                                             }
-                                            );
+                                            ));
+                                                __builder3.CloseComponent();
                                         }
                                     }
                                     ));
@@ -1360,10 +1513,16 @@ namespace ChemSelectUI.Pages
                                 __builder2.AddAttribute(733, "ChildContent", (RenderFragment)((__builder3) =>
                                 {
                                     {
-                                        // Vapour pressure is the first argument after the input
-                                        // name and is passed IsSolid or IsGas. For solids a remark
-                                        // is added below the select.
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_21(__builder3, 734, 735, "selectVapourPressure1", 736, Substance.IsSolid || Substance.IsGas, 737, "form-select form-select-sm select-border", 738, Substance.Expo_VapourPressure, 739, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_VapourPressure = __value; CalculateFactors(); }, Substance.Expo_VapourPressure)), 740, () => Substance.Expo_VapourPressure, 741, (__builder4) =>
+                                        // The select is disabled for solids and gases. For solids a
+                                        // remark is added below the select.
+                                        __builder3.OpenComponent<InputSelect<int?>>(734);
+                                        __builder3.AddComponentParameter(735, "id", "selectVapourPressure1");
+                                        __builder3.AddComponentParameter(736, "disabled", Substance.IsSolid || Substance.IsGas);
+                                        __builder3.AddComponentParameter(737, "class", "form-select form-select-sm select-border");
+                                        __builder3.AddComponentParameter(738, "Value", Substance.Expo_VapourPressure);
+                                        __builder3.AddComponentParameter(739, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_VapourPressure = __value; CalculateFactors(); }, Substance.Expo_VapourPressure)));
+                                        __builder3.AddComponentParameter(740, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_VapourPressure));
+                                        __builder3.AddComponentParameter(741, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PickListVaporPressure != null)
                                             {
@@ -1376,7 +1535,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                         if (Substance.IsSolid)
                                         {
                                             __builder3.OpenElement(745, "p");
@@ -1400,7 +1560,14 @@ namespace ChemSelectUI.Pages
                                 __builder2.AddAttribute(755, "ChildContent", (RenderFragment)((__builder3) =>
                                 {
                                     {
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_22(__builder3, 756, 757, "selectdust", 758, Substance.IsGas, 759, "form-select form-select-sm", 760, Substance.Expo_Dustiness, 761, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_Dustiness = __value; CalculateFactors(); }, Substance.Expo_Dustiness)), 762, () => Substance.Expo_Dustiness, 763, (__builder4) =>
+                                        __builder3.OpenComponent<InputSelect<int?>>(756);
+                                        __builder3.AddComponentParameter(757, "id", "selectdust");
+                                        __builder3.AddComponentParameter(758, "disabled", Substance.IsGas);
+                                        __builder3.AddComponentParameter(759, "class", "form-select form-select-sm");
+                                        __builder3.AddComponentParameter(760, "Value", Substance.Expo_Dustiness);
+                                        __builder3.AddComponentParameter(761, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_Dustiness = __value; CalculateFactors(); }, Substance.Expo_Dustiness)));
+                                        __builder3.AddComponentParameter(762, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_Dustiness));
+                                        __builder3.AddComponentParameter(763, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PickListDust != null)
                                             {
@@ -1413,7 +1580,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                     }
                                 }
                                 ));
@@ -1430,7 +1598,13 @@ namespace ChemSelectUI.Pages
                                 __builder2.AddAttribute(774, "ChildContent", (RenderFragment)((__builder3) =>
                                 {
                                     {
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_23(__builder3, 775, 776, "selectSolubility", 777, "form-select form-select-sm", 778, Substance.Expo_WaterSolubility, 779, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_WaterSolubility = __value; CalculateFactors(); }, Substance.Expo_WaterSolubility)), 780, () => Substance.Expo_WaterSolubility, 781, (__builder4) =>
+                                        __builder3.OpenComponent<InputSelect<int?>>(775);
+                                        __builder3.AddComponentParameter(776, "id", "selectSolubility");
+                                        __builder3.AddComponentParameter(777, "class", "form-select form-select-sm");
+                                        __builder3.AddComponentParameter(778, "Value", Substance.Expo_WaterSolubility);
+                                        __builder3.AddComponentParameter(779, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Expo_WaterSolubility = __value; CalculateFactors(); }, Substance.Expo_WaterSolubility)));
+                                        __builder3.AddComponentParameter(780, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Expo_WaterSolubility));
+                                        __builder3.AddComponentParameter(781, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PickListWaterSolubility != null)
                                             {
@@ -1443,7 +1617,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                     }
                                 }
                                 ));
@@ -1461,7 +1636,15 @@ namespace ChemSelectUI.Pages
                                 __builder2.AddAttribute(793, "ChildContent", (RenderFragment)((__builder3) =>
                                 {
                                     {
-                                        global::__Blazor.ChemSelectUI.Pages.SubstanceExposition.TypeInference.CreateInputSelect_24(__builder3, 794, 795, "selectDegradability", 796, Substance.Env_IsAnorganic, 797, "labelDegradabilityHelp", 798, "form-select form-select-sm", 799, Substance.Env_PBT_Degradability, 800, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Env_PBT_Degradability = __value; CalculateFactors(); }, Substance.Env_PBT_Degradability)), 801, () => Substance.Env_PBT_Degradability, 802, (__builder4) =>
+                                        __builder3.OpenComponent<InputSelect<int?>>(794);
+                                        __builder3.AddComponentParameter(795, "id", "selectDegradability");
+                                        __builder3.AddComponentParameter(796, "disabled", Substance.Env_IsAnorganic);
+                                        __builder3.AddComponentParameter(797, "aria-describedby", "labelDegradabilityHelp");
+                                        __builder3.AddComponentParameter(798, "class", "form-select form-select-sm");
+                                        __builder3.AddComponentParameter(799, "Value", Substance.Env_PBT_Degradability);
+                                        __builder3.AddComponentParameter(800, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.Nullable<System.Int32>>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Substance.Env_PBT_Degradability = __value; CalculateFactors(); }, Substance.Env_PBT_Degradability)));
+                                        __builder3.AddComponentParameter(801, "ValueExpression", (Expression<Func<int?>>)(() => Substance.Env_PBT_Degradability));
+                                        __builder3.AddComponentParameter(802, "ChildContent", (RenderFragment)((__builder4) =>
                                         {
                                             if (PickListDegradability != null)
                                             {
@@ -1474,7 +1657,8 @@ namespace ChemSelectUI.Pages
                                                 }
                                             }
                                         }
-                                        );
+                                        ));
+                                        __builder3.CloseComponent();
                                         if (Substance.Env_IsAnorganic)
                                         {
                                             __builder3.OpenElement(806, "p");

@@ -48,7 +48,7 @@ namespace ChemSelectUI.Pages
                 {
                     try
                     {
-                        bool erg = await Data.substanceUpdate(Substance);
+                        await Data.substanceUpdate(Substance);
                         Success = true;
                         Error = false;
                         // Busy is released before the 1.5 second delay, so a new save can start

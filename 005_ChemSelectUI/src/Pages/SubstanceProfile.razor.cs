@@ -1,11 +1,7 @@
-using ChemSelectLib.Model;
 using ChemSelectLib.ViewModel;
 using ChemSelectUI.Data;
-using ChemSelectUI.Pages.Substances;
 using ChemSelectUI.Services;
 using ChemSelectUI.Shared;
-using ChemSelectUI.Shared.Forms;
-using ChemSelectUI.Worker;
 
 
 using Microsoft.AspNetCore.Components;

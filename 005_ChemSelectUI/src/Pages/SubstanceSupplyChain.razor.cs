@@ -1,5 +1,3 @@
-using ChemSelectLib.Model;
-using ChemSelectLib.Services;
 using ChemSelectLib.ViewModel;
 using ChemSelectUI.Data;
 using ChemSelectUI.Services;

@@ -5,7 +5,6 @@ using Microsoft.Extensions.Localization;
 using ChemSelectUI.Shared;
 using Microsoft.JSInterop;
 using System.ComponentModel.DataAnnotations;
-using ChemSelectLib.Entity;
 using ChemSelectUI.Data;
 using ChemSelectUI.Services;
 

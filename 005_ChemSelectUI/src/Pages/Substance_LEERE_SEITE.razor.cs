@@ -2,7 +2,6 @@ using ChemSelectLib.ViewModel;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using System.ComponentModel.DataAnnotations;
-using ChemSelectLib.Entity;
 using ChemSelectUI.Data;
 using ChemSelectUI.Services;
 

@@ -1,6 +1,6 @@
 namespace ChemSelectUI.Services;
 
-public class ChemSelectUI
+public class ChemSelectUIMarker
 {
 
 }

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ChemSelectUI.Data;
 using ChemSelectLib.ViewModel;
-using ChemSelectLib.Data;
-using ChemSelectLib.Services;
 
 using Microsoft.Extensions.Logging;
 using Microsoft.AspNetCore.Identity;

@@ -12,7 +12,7 @@ namespace ChemSelectUI.Services
         public LocService(IStringLocalizerFactory factory)
         {
             // "Goal" is based on some class. For real applications we should think about a convention.
-            var type = typeof(ChemSelectUI);
+            var type = typeof(ChemSelectUIMarker);
             string name = type.GetTypeInfo().Assembly.FullName;
             AssemblyName an = new AssemblyName(type.GetTypeInfo().Assembly.FullName);
             this._loc = factory.Create("ChemSelectUI", an.Name);

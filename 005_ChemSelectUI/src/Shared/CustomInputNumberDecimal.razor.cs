@@ -29,8 +29,6 @@ namespace ChemSelectUI.Shared
             __builder.AddAttribute(3, "class", this.CssClass);
             __builder.AddAttribute(4, "value", stringValue);
             __builder.AddAttribute(5, "oninput", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.ChangeEventArgs>(this, OnInput));
-            // OnBlur is not defined in this class, so it must come from the partial class's other
-            // part.
             __builder.AddAttribute(6, "onblur", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.FocusEventArgs>(this, OnBlur));
             __builder.CloseElement();
         }
@@ -54,6 +52,14 @@ namespace ChemSelectUI.Shared
             // keeps its previous value.
             CurrentValueAsString =  stringValue = (string)e.Value!;
             lastParsedValue = CurrentValue;
+        }
+
+        /// <summary>
+        /// On leaving the field the raw typed text gives way to the value as parsed.
+        /// </summary>
+        private void OnBlur(FocusEventArgs e)
+        {
+            stringValue = CurrentValueAsString;
         }
 
 

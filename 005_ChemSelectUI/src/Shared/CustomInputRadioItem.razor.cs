@@ -26,7 +26,12 @@ namespace ChemSelectUI.Shared
         {
             // Must sit inside an InputRadioGroup whose Name matches RadioItemName, or the option
             // is not bound to any form value.
-            __Blazor.ChemSelectUI.Shared.CustomInputRadioItem.TypeInference.CreateInputRadio_0<int?>(__builder, 0, 1, RadioItemName, 2, RadioItemValue, 3, Id, 4, "btn-check btn-sm m-0 p-0 me-1");
+            __builder.OpenComponent<InputRadio<int?>>(0);
+            __builder.AddComponentParameter(1, "Name", RadioItemName);
+            __builder.AddComponentParameter(2, "Value", RadioItemValue);
+            __builder.AddComponentParameter(3, "id", Id);
+            __builder.AddComponentParameter(4, "class", "btn-check btn-sm m-0 p-0 me-1");
+            __builder.CloseComponent();
             __builder.AddMarkupContent(5, "\n");
             __builder.OpenElement(6, "label");
             // Width is inserted into the style without checking, so it must be a valid CSS length

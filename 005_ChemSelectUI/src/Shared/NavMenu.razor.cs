@@ -1,7 +1,4 @@
 using ChemSelectLib;
-using ChemSelectLib.Data;
-using ChemSelectLib.Domain;
-using ChemSelectLib.Util;
 using ChemSelectUI.Services;
 using System;
 using Microsoft.AspNetCore.Components;

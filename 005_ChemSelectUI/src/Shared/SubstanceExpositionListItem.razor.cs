@@ -1,4 +1,3 @@
-using ChemSelectLib.Data;
 using ChemSelectUI.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

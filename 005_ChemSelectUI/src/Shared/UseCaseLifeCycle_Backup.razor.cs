@@ -1,17 +1,12 @@
 using Microsoft.AspNetCore.Components;
 using ChemSelectLib.ViewModel;
 using Microsoft.AspNetCore.Components.Forms;
-using ChemSelectLib.Data;
 using Microsoft.EntityFrameworkCore;
-using static ChemSelectUI.Shared.EditTableLabelBootstrap;
 using System.Linq.Expressions;
-using ChemSelectLib.Use;
 using ChemSelectUI.Pages;
 using Microsoft.AspNetCore.Components.Web;
 using System.Net.Http;
-using ChemSelectLib.ViewModel.Exchange;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
-using ChemSelectLib.Migrations;
 
 namespace ChemSelectUI.Shared
 {
