@@ -78,6 +78,14 @@ namespace APITest
         }
 
         [TestMethod]
+        public async Task Picklist()
+        {
+            var rows = (JArray)await GetAsync("Picklist/401");
+            Assert.IsTrue(rows.Count > 1);
+            Assert.IsTrue(rows.All(x => (int)x["picklistId"] == 401 && !string.IsNullOrEmpty((string)x["idLocalize"])));
+        }
+
+        [TestMethod]
         public async Task ImportTemplateDownload()
         {
             var bytes = await client.GetByteArrayAsync("Interchange/download");
