@@ -136,8 +136,11 @@ namespace ChemSelectApi.Controllers
         public class BackupData
         {
             public List<Mixture> Mixtures { get; set; }
+            [JsonProperty("Substances")]
             public List<Substance> Substance { get; set; }
+            [JsonProperty("UseCases")]
             public List<UseCase> UseCase { get; set; }
+            [JsonProperty("Suppliers")]
             public List<Supplier> Supplier { get; set; }
         }
 
@@ -474,6 +477,7 @@ namespace ChemSelectApi.Controllers
                 SubstanceName = input.SubstanceName,
                 CAS = input.CAS,
                 EC = input.EC,
+                SupplierId = supplier.Id,
                 StrukturverwandtList = input.StrukturverwandtList,
                 CandidateList = input.CandidateList,
                 CandidateListUser = input.CandidateListUser,
@@ -892,7 +896,7 @@ namespace ChemSelectApi.Controllers
 
         private async Task CreateOrUpdateMixture(Guid user, IcMixture input)
         {
-            var dbMixture = await _context.Mixtures.Where(x => x.MixtureName == input.MixtureName && x.UserId == user).FirstOrDefaultAsync();
+            var dbMixture = await _context.Mixtures.Include(x => x.MixtureSubstances).Where(x => x.MixtureName == input.MixtureName && x.UserId == user).FirstOrDefaultAsync();
 
             if (dbMixture != null) await UpdateMixture(dbMixture, user, input);
             else await CreateMixture(user, input);
@@ -960,7 +964,7 @@ namespace ChemSelectApi.Controllers
 
         private void validateConcentration(Mixture mixture, IcSubstanceForMixture item)
         {
-            if ((item.ConcentrationMin ?? 0) <= (item.Concentration ?? 100) && (item.Concentration ?? 100) <= (item.ConcentrationMax ?? 100)) return;
+            if ((item.ConcentrationMin ?? 0) <= (item.Concentration ?? 100) && (item.Concentration ?? 0) <= (item.ConcentrationMax ?? 100)) return;
 
             var message = $"Substance {item.SubstanceName} for mixture {mixture.MixtureName} has invalid concentration bounds";
             _logger.LogError(message);
@@ -1094,7 +1098,7 @@ namespace ChemSelectApi.Controllers
         {
             try
             {
-                var supplier = await _context.Suppliers.Where(x => x.SupplierName.Trim() == supplierName.Trim()).FirstOrDefaultAsync();
+                var supplier = _context.Suppliers.Local.FirstOrDefault(x => x.UserId == user && x.SupplierName.Trim() == supplierName.Trim()) ?? await _context.Suppliers.Where(x => x.UserId == user && x.SupplierName.Trim() == supplierName.Trim()).FirstOrDefaultAsync();
                 if (supplier == null)
                 {
                     var newSupplier = new Supplier() { SupplierName = supplierName, UserId = user };

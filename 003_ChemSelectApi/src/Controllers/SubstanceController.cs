@@ -33,7 +33,7 @@ namespace ChemSelectApi.Controllers
         /// </summary>
         /// <param name="svm">SubstanceViewModel</param>
         [HttpPut("UpdateHPhrases")]
-        public async void UpdateHPhrases([FromBody] SubstanceViewModel svm)
+        public async Task UpdateHPhrases([FromBody] SubstanceViewModel svm)
         {
             Substance? updItem = _context.Substances?.Where(x => x.Id == svm.Id).FirstOrDefault();
             foreach (Substance_HPhraseViewModel childVM in svm.Substance_HPhrases.ToList())
@@ -256,7 +256,7 @@ namespace ChemSelectApi.Controllers
                 .Where(x => x.UserId == id)
                 .Include(x => x.Substance_HPhrases)
                 .OrderBy(x => x.SubstanceName)
-                .Select(x => new SubstanceSmallViewModel { Id = x.Id, SubstanceName = x.SubstanceName, CAS = x.CAS, EC = x.EC, SupplierId = x.SupplierId })
+                .Select(x => new SubstanceSmallViewModel { Id = x.Id, UserId = x.UserId, SubstanceName = x.SubstanceName, CAS = x.CAS, EC = x.EC, SupplierId = x.SupplierId })
                 .ToList()
             ?? new List<SubstanceSmallViewModel>();
         }

@@ -24,7 +24,7 @@ namespace ChemSelectAPI.Controllers
 
         // PUT api/<SubstanceHPhraseController>/5
         [HttpPut("{id}")]
-        public async void Put(string id, [FromBody] Substance_HPhraseViewModel content)
+        public async Task Put(string id, [FromBody] Substance_HPhraseViewModel content)
         {
             if (content != null)
             {

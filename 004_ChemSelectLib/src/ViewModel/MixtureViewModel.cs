@@ -108,9 +108,9 @@ public class MixtureViewModel
 
         foreach (var mixtureSubstance in MixtureSubstances)
         {
-            // Substance must be loaded; the selector runs on it directly.
+            // A component whose Substance is not loaded (as in a request body) counts as null.
             var substance = mixtureSubstance.Substance;
-            var propertyValue = propertySelector(substance);
+            var propertyValue = substance is null ? null : propertySelector(substance);
 
             // null and -2 give 0, -1 gives 4, and any other value is used as it is.
             int evaluation = propertyValue switch
