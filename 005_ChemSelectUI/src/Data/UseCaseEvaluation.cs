@@ -858,13 +858,12 @@ namespace ChemSelectUI.Data
 
             if (evalAir > 0)
             {
-                // evalAir is stored on path 13 and evalSoil on path 12.
-                UpdateResultTable(3, intLifeCycle, 13, "Potenzial", evalAir);
+                UpdateResultTable(3, intLifeCycle, 12, "Potenzial", evalAir);
             }
 
             if (evalSoil > 0)
             {
-                UpdateResultTable(3, intLifeCycle, 12, "Potenzial", evalSoil);
+                UpdateResultTable(3, intLifeCycle, 13, "Potenzial", evalSoil);
             }
 
         }
@@ -1040,7 +1039,7 @@ namespace ChemSelectUI.Data
             // Each path takes the worst (highest) digit across manual, temperature, mechanical and
             // aerosol. Example: with rating 3 and dermal digits 1, 3, 1, 1, the dermal result is
             // 3.
-            var item = new Tuple<int, int>(arrAir.Max(), arrDerm.Max());
+            var item = new Tuple<int, int>(arrDerm.Max(), arrAir.Max());
             return item;
         }
 

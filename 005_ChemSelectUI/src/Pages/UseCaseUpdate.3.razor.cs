@@ -464,17 +464,17 @@ namespace ChemSelectUI.Pages
                 if (waterPot != 0)
                 {
                     // Protected good 3 holds the environment rows, and paths 11, 12 and 13 are
-                    // water, soil and air. A zero potential is skipped, so an earlier nonzero
+                    // water, air and soil. A zero potential is skipped, so an earlier nonzero
                     // value stays.
                     UpdateResultTable(3, pos, 11, "Potenzial", waterPot);
                 }
                 if (soilPot != 0)
                 {
-                    UpdateResultTable(3, pos, 12, "Potenzial", soilPot);
+                    UpdateResultTable(3, pos, 13, "Potenzial", soilPot);
                 }
                 if (airPot != 0)
                 {
-                    UpdateResultTable(3, pos, 13, "Potenzial", airPot);
+                    UpdateResultTable(3, pos, 12, "Potenzial", airPot);
                 }
             }
             else
@@ -490,11 +490,11 @@ namespace ChemSelectUI.Pages
                 }
                 if (soilPot != 0)
                 {
-                    UpdateResultTable(3, pos, 12, "Potenzial", soilPot);
+                    UpdateResultTable(3, pos, 13, "Potenzial", soilPot);
                 }
                 if (airPot != 0)
                 {
-                    UpdateResultTable(3, pos, 13, "Potenzial", airPot);
+                    UpdateResultTable(3, pos, 12, "Potenzial", airPot);
                 }
             }
             // The answer is saved before navigation. Any failure while choosing the next step only
