@@ -8,6 +8,7 @@ using Microsoft.JSInterop;
 using System.Linq.Expressions;
 
 namespace ChemSelectUI.Pages {
+    [Route("/")]
     [Route("/tips")]
     public class Tipps :ComponentBase {
         /// <summary>

@@ -210,7 +210,6 @@ namespace ChemSelectUI.Services
                 {
                     consentInfo.ShowName = email+" ("+_loc.Localize("unconfirmed")+")";
                 }
-                UserName = userIdentityName;
                 // if not, set 
                 consentDate = await HasConsentDate(userIdentityName);
                 if (consentDate == null)
@@ -220,6 +219,7 @@ namespace ChemSelectUI.Services
                 _logger.LogTrace("StateHasChanged "+consentInfo.ShowName);
 
                 await SetLastLogin(userIdentityName);
+                UserName = userIdentityName;
             }
             // not logged in
             else if (anonId == null || (anonId != null && !anonIdHasAccount)) 
