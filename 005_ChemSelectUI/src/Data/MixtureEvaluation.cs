@@ -941,7 +941,7 @@ namespace ChemSelectUI.Data
                 RangingMixture.Add(rankingMix);
             }
 
-            // Nulls sort first in OrderBy, so a colour with no components counts as best. Pink at
+            // The totals start at 0, so a colour with no components counts as best. Pink at
             // or below 25 is folded into yellow; above 25 it is its own tier. Green is sorted
             // descending, so more green ranks better.
             RangingMixture = RangingMixture.OrderBy(x => x.concRed).ThenBy(x => x.concPinkOver25).
@@ -1542,25 +1542,21 @@ namespace ChemSelectUI.Data
         {
             public string MixId { get; set; }
 
-            public decimal? concRed { get; set; }
+            public decimal? concRed { get; set; } = 0;
 
-            public decimal? concPink { get; set; }
+            public decimal? concPink { get; set; } = 0;
 
             /// <summary>
             /// Pink above 25 forms its own ordering tier; pink at or below 25 contributes 0 here.
             /// </summary>
             public decimal? concPinkOver25 => concPink > 25 ? concPink : 0;
 
-            public decimal? concGreen { get; set; }
+            public decimal? concGreen { get; set; } = 0;
 
-            public decimal? concYellow { get; set; }
+            public decimal? concYellow { get; set; } = 0;
 
-            public decimal? concUnknown { get; set; }
+            public decimal? concUnknown { get; set; } = 0;
 
-            /// <summary>
-            /// Decimal arithmetic with a null operand gives null, so a missing yellow or pink total
-            /// yields null, which OrderBy puts first.
-            /// </summary>
             public decimal? concYellowIncludingPink => concPink <= 25 ? concPink + concYellow : concYellow;
         }
 

@@ -1900,10 +1900,6 @@ namespace ChemSelectUI.Data
             }
             sb.End(); // span
             sb.End(); //LBody
-            // This End closes the Lbl that the caller opened before looping over the columns.
-            // Because it runs once per cell, the caller's own sb.End after the loop is reached
-            // with one level fewer open for each extra cell.
-            sb.End(); //Lbl
         }
 
         /// <summary>
