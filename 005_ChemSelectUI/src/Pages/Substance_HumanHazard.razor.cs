@@ -577,11 +577,9 @@ namespace ChemSelectUI.Pages
                 input.OpenComponent<InputSelect<int?>>(19);
                 input.AddAttribute(20, "id", "selectEndocrine");
                 input.AddAttribute(21, "class", "form-select form-select-sm border border-2 border-secondary customdropdown");
-                // A change of selection triggers recalculation and saving. The selected value
-                // itself is written through ValueChanged.
-                input.AddAttribute(22, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => OnInput(e.Value?.ToString() ?? string.Empty)));
+                // A change of selection writes the value, then recalculates and saves.
                 input.AddAttribute(23, "Value", substance.HH_Endokrin_Properties);
-                input.AddAttribute(24, "ValueChanged", EventCallback.Factory.Create<int?>(this, value => substance.HH_Endokrin_Properties = value));
+                input.AddAttribute(24, "ValueChanged", EventCallback.Factory.Create<int?>(this, async value => { substance.HH_Endokrin_Properties = value; await OnInput(value?.ToString() ?? string.Empty); }));
                 // The expression identifies the bound property, so validation messages attach to
                 // HH_Endokrin_Properties.
                 input.AddAttribute(25, "ValueExpression", (Expression<Func<int?>>)(() => Substance!.HH_Endokrin_Properties));
