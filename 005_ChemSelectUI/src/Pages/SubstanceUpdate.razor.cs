@@ -114,8 +114,6 @@ namespace ChemSelectUI.Pages
             copySubstance.SubstanceName = Substance.SubstanceName + "_COPY";
             await Data.substanceCreate(copySubstance);
 
-            await Data.substanceCreate(copySubstance);
-
             // The route template is the same, so the component stays in place; the data is
             // reloaded by hand after a short delay.
             Nav.NavigateTo($"/Substance/Update/{copySubstance.Id}", false);
