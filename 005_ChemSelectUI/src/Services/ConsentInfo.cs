@@ -215,6 +215,8 @@ namespace ChemSelectUI.Services
                 if (consentDate == null)
                 {
                     await SetConsentDate(userIdentityName);
+                    // first login of a registered account: it is a normal user from now on (anonymous accounts get their role in AnonLogin)
+                    await _userManager.AddToRoleAsync((await _userManager.FindByNameAsync(userIdentityName))!, RoleUser);
                 }
                 _logger.LogTrace("StateHasChanged "+consentInfo.ShowName);
 
