@@ -74,9 +74,7 @@ namespace ChemSelectUI.Data
 			await EvaluationEnvPBT(Substance);
 			await EvaluationEnvPMT(Substance);
 			await EvaluationEnvEndocrine(Substance);
-			// Called without await. The final substanceUpdate below persists Evaluation_Env either
-			// way.
-			this.EvaluationEnvMainCriterion(Substance);
+			await this.EvaluationEnvMainCriterion(Substance);
 			await EvaluationClimate(Substance);
 			await EvaluationSupplyChain(Substance);
 			await EvaluationCircularityWhenGas(Substance);
@@ -660,7 +658,7 @@ namespace ChemSelectUI.Data
 		/// Missing sub-criteria are passed as 99. Since 99 is not a colour code, it leads to yellow
 		/// unless another entry is red, or all non-blue entries are green or gray.
 		/// </summary>
-		public void EvaluationEnvMainCriterion(SubstanceViewModel Substance)
+		public async Task EvaluationEnvMainCriterion(SubstanceViewModel Substance)
 		{
 			var arrColors = new[]
 			{
@@ -671,8 +669,7 @@ namespace ChemSelectUI.Data
 			};
 
 			Substance.Evaluation_Env = CalculateResultingColor(arrColors);
-            // Not awaited; RunAllCalculations saves afterwards anyway.
-            _dataService.substanceUpdate(Substance);			
+            await _dataService.substanceUpdate(Substance);
 		}
 
 		/// <summary>

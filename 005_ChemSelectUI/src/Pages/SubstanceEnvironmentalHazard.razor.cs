@@ -225,7 +225,7 @@ public class SubstanceEnvironmentalHazard : ComponentBase
 
             // The overall environment rating combines all sub-ratings, so it runs last, after
             // every area-specific step.
-            SubsEvaluation.EvaluationEnvMainCriterion(Substance);
+            await SubsEvaluation.EvaluationEnvMainCriterion(Substance);
 
             // The success banner is reused as brief feedback that the ratings were recalculated
             // and lasts 1.5 seconds.
@@ -281,7 +281,7 @@ public class SubstanceEnvironmentalHazard : ComponentBase
                 await SubsEvaluation.EvaluationEnvPBT(Substance);
                 await SubsEvaluation.EvaluationEnvPMT(Substance);
                 await SubsEvaluation.EvaluationEnvEndocrine(Substance);
-                SubsEvaluation.EvaluationEnvMainCriterion(Substance);
+                await SubsEvaluation.EvaluationEnvMainCriterion(Substance);
                 Error = false;
             }
             catch (Exception e)
