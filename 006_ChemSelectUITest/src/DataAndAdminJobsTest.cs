@@ -68,6 +68,16 @@ namespace ChemSelectUITest
             await ctx.DisposeAsync();
         }
 
+        [TestMethod]
+        public void ConsentBannerLeadsToAnonymousLogin()
+        {
+            // A visitor without an anonymous id in the browser's storage sees the banner; consenting
+            // opens AnonLogin, which creates the anonymous account.
+            var layout = ctx.Render<ChemSelectUI.Shared.MainLayout>(p => p.Add(x => x.Body, b => b.AddContent(0, "start")));
+            layout.WaitForElement("#ButtonCookieConsent", Wait).Click();
+            StringAssert.Contains(ctx.Services.GetRequiredService<NavigationManager>().Uri, "AnonLogin?id=");
+        }
+
         /// <summary>
         /// Creates an account and makes it the current one the way AccountService.CheckConsent
         /// ends: by its user name, which sets the UserId that RestService sends.
