@@ -43,12 +43,15 @@ namespace ChemSelectUI
             // Serve blazor.server.js and the Identity pages' assets from the build output in every environment
             builder.WebHost.UseStaticWebAssets();
 
-            // Identity on its own database of the API's MariaDB server
+            // Identity on its own database of the API's MariaDB server. Each component and service that
+            // injects a UserManager gets its own store and context: in one circuit a page and the layout use theirs at once.
             builder.Services.AddDbContext<IdentityDbContext<ApplicationUser>>(options =>
-                options.UseMySql(ConnectionString(builder.Configuration), new MySqlServerVersion(new Version(8, 0))));
+                options.UseMySql(ConnectionString(builder.Configuration), new MySqlServerVersion(new Version(8, 0))), ServiceLifetime.Transient);
             builder.Services.AddDefaultIdentity<ApplicationUser>(options => options.SignIn.RequireConfirmedAccount = false)
                 .AddRoles<IdentityRole>()
                 .AddEntityFrameworkStores<IdentityDbContext<ApplicationUser>>();
+            builder.Services.AddTransient<IUserStore<ApplicationUser>, UserStore<ApplicationUser, IdentityRole, IdentityDbContext<ApplicationUser>>>();
+            builder.Services.AddTransient<UserManager<ApplicationUser>>();
 
             builder.Services.AddRazorPages(options => options.RootDirectory = "/src/Pages");
             builder.Services.AddServerSideBlazor();

@@ -1,8 +1,16 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
+using ChemSelectUI.Data;
+using ChemSelectUI.Services;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Identity;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace ChemSelectUITest
@@ -32,6 +40,22 @@ namespace ChemSelectUITest
             Assert.AreEqual(HttpStatusCode.Redirect, response.StatusCode);
             Assert.AreEqual("/", response.Headers.Location?.ToString());
             Assert.IsTrue(response.Headers.GetValues("Set-Cookie").Any(c => c.StartsWith(".AspNetCore.Identity.Application=")));
+        }
+
+        [TestMethod]
+        public async Task PageAndLayoutQueryAccountsAtOnce()
+        {
+            // Program's own registrations on the test's identity database; one scope is one circuit, in
+            // which the administration page reads the accounts while the layout's AccountService checks the consent.
+            var ui = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../005_ChemSelectUI/src"));
+            Directory.SetCurrentDirectory(ui);
+            using var factory = new WebApplicationFactory<ChemSelectUI.Program>().WithWebHostBuilder(b =>
+                b.UseContentRoot(ui).UseSetting("Database:Name", "chemselect_identity_test"));
+            using var circuit = factory.Services.CreateScope();
+            var page = circuit.ServiceProvider.GetRequiredService<UserManager<ApplicationUser>>();
+            var layout = circuit.ServiceProvider.GetRequiredService<AccountService>();
+            for (var i = 0; i < 5; i++)
+                await Task.WhenAll(page.Users.ToListAsync(), layout.AccountExistAsync(Guid.NewGuid().ToString()));
         }
     }
 }
