@@ -38,10 +38,11 @@ namespace ChemSelectUITest
         private IDataService Data => ctx.Services.GetRequiredService<IDataService>();
         private UserManager<ApplicationUser> Users => ctx.Services.GetRequiredService<UserManager<ApplicationUser>>();
 
+        /// <summary>The UI's working folder: it reads Data/*.json and ../node_modules relative to it.</summary>
+        internal static readonly string UiFolder = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../005_ChemSelectUI/src"));
+
         [ClassInitialize]
-        public static void UiFolder(Microsoft.VisualStudio.TestTools.UnitTesting.TestContext _) =>
-            // the UI reads Data/*.json relative to its working folder
-            Directory.SetCurrentDirectory(Path.Combine(AppContext.BaseDirectory, "../../../../005_ChemSelectUI/src"));
+        public static void InUiFolder(Microsoft.VisualStudio.TestTools.UnitTesting.TestContext _) => Directory.SetCurrentDirectory(UiFolder);
 
         [TestInitialize]
         public async Task Start()

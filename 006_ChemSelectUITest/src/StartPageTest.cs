@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -47,10 +46,9 @@ namespace ChemSelectUITest
         {
             // Program's own registrations on the test's identity database; one scope is one circuit, in
             // which the administration page reads the accounts while the layout's AccountService checks the consent.
-            var ui = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../005_ChemSelectUI/src"));
-            Directory.SetCurrentDirectory(ui);
+            Directory.SetCurrentDirectory(DataAndAdminJobsTest.UiFolder);
             using var factory = new WebApplicationFactory<ChemSelectUI.Program>().WithWebHostBuilder(b =>
-                b.UseContentRoot(ui).UseSetting("Database:Name", "chemselect_identity_test"));
+                b.UseContentRoot(DataAndAdminJobsTest.UiFolder).UseSetting("Database:Name", "chemselect_identity_test"));
             using var circuit = factory.Services.CreateScope();
             var page = circuit.ServiceProvider.GetRequiredService<UserManager<ApplicationUser>>();
             var layout = circuit.ServiceProvider.GetRequiredService<AccountService>();
