@@ -85,10 +85,11 @@ namespace ChemSelectAPI.Controllers
                 }
                 catch (Exception ex)
                 {
-                    // Errors are logged but not reported to the caller, so the response is a
-                    // success status even when saving failed.
+                    // Errors are logged and then rethrown, so the caller receives an error
+                    // status when saving failed.
                     _logger.LogError("Komponente kann nicht gespeichert werden: " + ex.Message);
                     nlogLogger.Error(ex.Message + " | InnerException: " + ex.InnerException);
+                    throw;
                 }
             }
         }
