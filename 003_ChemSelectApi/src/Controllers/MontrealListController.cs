@@ -38,9 +38,9 @@ namespace ChemSelectAPI.Controllers
 
           if (MontrealListJsonExtracted != null)
           {
-            // Contains is a substring test, so a short input such as "7" matches the first entry
-            // whose CAS text holds that digit anywhere; only the first match is returned.
-            var matchingItemFromJson = MontrealListJsonExtracted.FirstOrDefault(x => x.CAS.Contains(CasNo));
+            // Each CAS number listed on an entry is compared whole, so "75-69" does not match
+            // "75-69-4"; only the first match is returned.
+            var matchingItemFromJson = MontrealListJsonExtracted.FirstOrDefault(x => x.CAS.Split(new[] { ';', ' ', ',', '/' }, StringSplitOptions.RemoveEmptyEntries).Contains(CasNo));
 
             if (matchingItemFromJson != null)
             {
