@@ -57,9 +57,8 @@ namespace ChemSelectAPI.Controllers
 
           if (reachAnnex17ListContent != null)
           {
-            // Substring match: a partial CAS number returns the first entry containing it, and
-            // entries with a null CAS throw.
-            var matchingItem = reachAnnex17ListContent.Where(x => x.CAS.Contains(CasNo)).FirstOrDefault();
+            // Exact match against each CAS number listed on an entry; entries without a CAS are skipped.
+            var matchingItem = reachAnnex17ListContent.Where(x => x.CAS != null && x.CAS.Split(new[] { ',', ';', ' ', '\n', '\r', '\t' }, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Contains(CasNo)).FirstOrDefault();
 
             if (matchingItem != null)
             {
