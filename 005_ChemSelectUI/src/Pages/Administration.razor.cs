@@ -427,9 +427,18 @@ namespace ChemSelectUI.Pages
             else if (FilterAnon) return false;
             else return true;
         }
+        private readonly System.Threading.SemaphoreSlim _reloadLock = new System.Threading.SemaphoreSlim(1, 1);
         public async void ReloadList()
         {
-            await GetUsers();
+            await _reloadLock.WaitAsync();
+            try
+            {
+                await GetUsers();
+            }
+            finally
+            {
+                _reloadLock.Release();
+            }
             StateHasChanged();
 
         }
