@@ -77,8 +77,8 @@ namespace ChemSelectUI.Pages
         {
             ApplicationUser regUser = new ApplicationUser();
             await _userStore.SetUserNameAsync(regUser, anon, CancellationToken.None);
-            await _userManager.CreateAsync(regUser);
-            return regUser;
+            var result = await _userManager.CreateAsync(regUser);
+            return result.Succeeded ? regUser : null;
         }
     }
 }
