@@ -82,7 +82,7 @@ public class MixtureComparison : ComponentBase
         {
             // If the failure happens after Mixtures was assigned, the table still renders below
             // the error message with whatever values were computed. If it happens before, Mixtures
-            // stays null and only the page title appears.
+            // stays null and only the page title and the error message appear.
             ErrorMessage = e.Message;
             Error = true;
         }
@@ -102,6 +102,15 @@ public class MixtureComparison : ComponentBase
             if (!Error)
             {
                 builder.AddMarkupContent(2, "<p><em>Loading...</em></p>");
+            }
+            else
+            {
+                builder.OpenElement(8, "div");
+                builder.AddAttribute(9, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                builder.AddContent(10, "Failed to connect or update (");
+                builder.AddContent(11, ErrorMessage);
+                builder.AddContent(12, ").");
+                builder.CloseElement();
             }
         }
         else
