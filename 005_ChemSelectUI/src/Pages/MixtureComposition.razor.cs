@@ -113,8 +113,16 @@ namespace ChemSelectUI.Pages
         // Call API-Method to delete row
         private async Task RemoveRow(MixtureSubstanceViewModel ms)
         {
-            await Data.componentDelete(ms);
-            await OnInitializedAsync();
+            try
+            {
+                await Data.componentDelete(ms);
+                await OnInitializedAsync();
+            }
+            catch (Exception e)
+            {
+                Error = true;
+                ErrorMessage = e.Message;
+            }
         }
         // Call API-Method to cancel update row
         private async Task CancelRow(MixtureSubstanceViewModel ms)
