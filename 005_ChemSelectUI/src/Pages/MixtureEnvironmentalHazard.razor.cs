@@ -74,8 +74,8 @@ namespace ChemSelectUI.Pages
                     // succeeds; it is shown below the table.
                     strInfo = Loc.Localize("MD_Envtox_InfoEvaluationA") + "<br />" + Loc.Localize("MD_Envtox_InfoEvaluationB");
                     Success = false;
-                    // A failure here leaves Mixture null, so the error alert inside the form is
-                    // never shown and the page only has its title.
+                    // A failure here leaves Mixture null, so the page shows its title and an error
+                    // alert instead of the form.
                     Mixture = await Data.mixtureById(Id);
 
                     // The environmental ratings are recalculated from the loaded data on every
@@ -100,12 +100,21 @@ namespace ChemSelectUI.Pages
             builder.CloseComponent();
 
             // Mixture is null until loading completes; it stays null when the load fails, and then
-            // only the title is rendered because RenderForm would dereference it.
+            // only the title and the error alert are rendered because RenderForm would dereference it.
             if (Mixture == null)
             {
                 if (!Error)
                 {
                     builder.AddMarkupContent(3, "<p><em>Loading...</em></p>");
+                }
+                else
+                {
+                    builder.OpenElement(9, "div");
+                    builder.AddAttribute(10, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(11, "Failed to connect or update (");
+                    builder.AddContent(12, ErrorMessage);
+                    builder.AddContent(13, ").");
+                    builder.CloseElement();
                 }
                 return;
             }
