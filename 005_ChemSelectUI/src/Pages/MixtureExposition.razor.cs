@@ -36,7 +36,7 @@ namespace ChemSelectUI.Pages
         /// </summary>
         public string GetSzenarioById(Guid? id)
         {
-            var useCases = useCaseList.Where(x => x.Id == id).FirstOrDefault();
+            var useCases = useCaseList?.Where(x => x.Id == id).FirstOrDefault();
             if (useCases != null)
                 return useCases.UseCaseName;
             return "- - - - - -";
@@ -49,7 +49,15 @@ namespace ChemSelectUI.Pages
         /// </summary>
         private async void CalculateResult()
         {
-            await MixEvaluation.CalculateExposition(Mixture);
+            try
+            {
+                await MixEvaluation.CalculateExposition(Mixture);
+            }
+            catch (Exception ex)
+            {
+                ErrorMessage = ex.Message;
+                Error = true;
+            }
             StateHasChanged();
         }
 
