@@ -762,7 +762,6 @@ namespace ChemSelectUI.Pages
                                     // statement. First() throws when none is present; the empty
                                     // catch turns that into "nothing to remove". The statement is
                                     // then added below in either case.
-                                    HPhrasesList.Where(x => x.Id == item.Id).FirstOrDefault().IsSelected = true;
                                 }
                                 catch (Exception)
                                 {
@@ -803,6 +802,11 @@ namespace ChemSelectUI.Pages
                             if (!Mixture.Mixture_HPhrases.Any(x => x.HPhraseId == item.Id))
                             {
                                 Mixture.Mixture_HPhrases.Add(new Mixture_HPhraseViewModel() { MixtureId = Mixture.Id, HPhraseId = item.Id,HPhrase=item });
+                            }
+                            var listItem = HPhrasesList.Where(x => x.Id == item.Id).FirstOrDefault();
+                            if (listItem is not null)
+                            {
+                                listItem.IsSelected = true;
                             }
                         }
                     }
@@ -870,12 +874,11 @@ namespace ChemSelectUI.Pages
                         // them, and this check drops it.
                         if (word.Length > 2)
                         {
-                            // A word matches when its text with every "H" removed occurs anywhere
-                            // in an Id, or when its upper-cased text does. The first hit in index
-                            // order wins. Typing "H31" therefore returns the first Id containing
-                            // "31", which may be a longer code. Only one statement is taken per
-                            // word.
-                            var hPhrase = allHPhrases.Where(x => x.Id.Contains(word.Replace("H", "")) || x.Id.Contains(word.ToUpper())).FirstOrDefault();
+                            // A word matches when it equals an Id with every "H" or "h" removed,
+                            // or when its upper-cased or typed text does, so "h315" finds "315",
+                            // "euh014" finds "EUH014" and "H360Fd" its own id. The first hit in
+                            // index order wins. Only one statement is taken per word.
+                            var hPhrase = allHPhrases.Where(x => x.Id == word.Replace("H", "").Replace("h", "") || x.Id == word.ToUpper() || x.Id == word).FirstOrDefault();
                             if (hPhrase is not null)
                             {
                                 hPhraseList.Add(hPhrase);
@@ -932,6 +935,7 @@ namespace ChemSelectUI.Pages
                         // reset on both paths so later saves can still run.
                         Error = true;
                         ErrorMessage = ex.Message;
+                        Message = $"Error in Save: {ex.Message}";
                         Busy = false;
                     }
                 }
@@ -950,9 +954,12 @@ namespace ChemSelectUI.Pages
             foreach (var item in Mixture.Mixture_HPhrases)
             {
                 // FirstOrDefault() returns null for an assigned id that is not in the index or
-                // that was filtered out above. Dereferencing it then throws, so every assigned id
-                // other than "-11" must exist in the index.
-                HPhrasesList.Where(x => x.Id == item.HPhraseId).FirstOrDefault().IsSelected = true;
+                // that was filtered out above. Such ids are left without a tick.
+                var listItem = HPhrasesList.Where(x => x.Id == item.HPhraseId).FirstOrDefault();
+                if (listItem is not null)
+                {
+                    listItem.IsSelected = true;
+                }
             }
             // Ticked entries come first, then the rest grouped by Serie and Id, so the current
             // assignments sit at the top of the modal.
