@@ -84,14 +84,22 @@ namespace ChemSelectUI.Pages
             builder.AddAttribute(1, "ChildContent", (RenderFragment)(title => title.AddContent(2, Loc.Localize("MD_Resources_PageTitle"))));
             builder.CloseComponent();
 
-            // Mixture stays null until loading succeeds; after a failed load the page shows only
-            // the title, without the loading note or the error text, since the error box sits
-            // inside the form.
+            // Mixture stays null until loading succeeds; after a failed load the page shows the
+            // error text in place of the loading note.
             if (Mixture == null)
             {
                 if (!Error)
                 {
                     builder.AddMarkupContent(3, "<p><em>Loading...</em></p>");
+                }
+                else
+                {
+                    builder.OpenElement(3, "div");
+                    builder.AddAttribute(4, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(5, "Failed to connect or update (");
+                    builder.AddContent(6, ErrorMessage);
+                    builder.AddContent(7, ").");
+                    builder.CloseElement();
                 }
                 return;
             }
