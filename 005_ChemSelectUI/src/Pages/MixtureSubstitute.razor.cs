@@ -56,6 +56,7 @@ public class MixtureSubstitute : ComponentBase
 
     private bool Error = false;
     private bool Success = false;
+    private bool SavePending = false;
 
     /// <summary>
     /// Recomputes every substitution rating from the current answers and then autosaves. It is
@@ -129,11 +130,14 @@ public class MixtureSubstitute : ComponentBase
             case 731002:
                 Mixture.Evaluation_Substitution_Characteristics = (int) ColorOptions.Green;
                 break;
+            default:
+                Mixture.Evaluation_Substitution_Characteristics = null;
+                break;
         }
 
         // This runs for every complexity value, including null or unknown ones. In those cases the
-        // switch leaves Evaluation_Substitution_Characteristics unchanged, so a value stored
-        // earlier still counts in the overall average.
+        // switch clears Evaluation_Substitution_Characteristics, so it counts as white in the
+        // overall average.
         Mixture!.Evaluation_Substitution_Regulatory = await SubsEvaluation.GetColorFromPicklist("733",
             Mixture.Substitution_Regulatory ?? 733001);
 
@@ -153,9 +157,10 @@ public class MixtureSubstitute : ComponentBase
     private async Task SaveIfValid(bool success)
     {
         // A change that arrives while a save, or its 1.5 s success banner, is still in progress is
-        // not saved at all. Its ratings are already on Mixture and go out with the next save.
+        // marked as pending. Its ratings are already on Mixture and are saved once the running save ends.
         if (Busy)
         {
+            SavePending = true;
             return;
         }
 
@@ -184,6 +189,11 @@ public class MixtureSubstitute : ComponentBase
                 Success = false;
                 StateHasChanged();
                 Busy = false;
+                if (SavePending)
+                {
+                    SavePending = false;
+                    await SaveIfValid(editForm!.EditContext.Validate());
+                }
             }
             catch (Exception ex)
             {
