@@ -952,9 +952,9 @@ namespace ChemSelectUI.Pages
         /// <returns></returns>
         private async Task SaveIfValid(bool success)
         {
-            // While a save or its 1.5-second confirmation is running, any further save request is
-            // dropped. The values are then only saved by the next change after Busy clears.
-            if (Busy) { return; } //no multiple starts
+            // While a save or its 1.5-second confirmation is running, a further save request is
+            // remembered and carried out once Busy clears.
+            if (Busy) { SavePending = success; return; } //no multiple starts
             // A failed validation clears both banners and skips the save. The recalculated ratings
             // stay only in memory.
             if (!success)
@@ -975,7 +975,7 @@ namespace ChemSelectUI.Pages
                     StateHasChanged();
 
                     // Busy stays true while the success banner is visible, so changes made in
-                    // these 1.5 seconds are not saved.
+                    // these 1.5 seconds are saved afterwards.
                     await Task.Delay(1500);
                     Success = false;
                     StateHasChanged();
@@ -988,6 +988,11 @@ namespace ChemSelectUI.Pages
                     Error = true;
                     ErrorMessage = ex.Message;
                     Busy = false;
+                }
+                if (SavePending)
+                {
+                    SavePending = false;
+                    await SaveIfValid(true);
                 }
             }
         }
@@ -1098,6 +1103,8 @@ namespace ChemSelectUI.Pages
         private LocService Loc { get; set; }
         // Error message string.
         private string ErrorMessage = string.Empty;
+        // A save requested while another was running.
+        private bool SavePending;
 
         /// <summary>
         /// A warning or notice from the last calculation, shown above the results when it is not
