@@ -73,6 +73,11 @@ namespace ChemSelectUI.Pages
         /// </summary>
         private bool Success;
 
+        /// <summary>
+        /// True, if a change arrived while a save was running
+        /// </summary>
+        private bool PendingSave;
+
         public bool tempMontreal;
 
         /// <summary>
@@ -957,11 +962,11 @@ namespace ChemSelectUI.Pages
         /// <returns></returns>
         private async Task SaveIfValid(bool success)
         {
-            // A save already in progress, including its 1.5 second confirmation pause, swallows
-            // the change without saving. The evaluation for that change is already computed, but
-            // its values are written only by the next valid save.
+            // A save already in progress, including its 1.5 second confirmation pause, marks
+            // the change as pending. It is validated and saved once the running save finishes.
             if (Busy)
             {
+                PendingSave = true;
                 return;
             }
 
@@ -993,13 +998,19 @@ namespace ChemSelectUI.Pages
                     StateHasChanged();
 
                     // The confirmation stays visible for 1.5 seconds while Busy remains true.
-                    // Changes made in that window are not saved.
+                    // Changes made in that window are saved after it.
                     await Task.Delay(1500);
                     Success = false;
                     //refresh screen
                     StateHasChanged();
 
                     Busy = false;
+
+                    if (PendingSave)
+                    {
+                        PendingSave = false;
+                        await CalculateResult();
+                    }
                 }
                 catch (Exception ex)
                 {
