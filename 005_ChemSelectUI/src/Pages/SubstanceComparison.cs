@@ -101,11 +101,20 @@ namespace ChemSelectUI.Pages
             // both the loading state and a failure before assignment.
             if (Substances == null)
             {
-                // After an error with Substances still null, nothing but the page title is
-                // rendered; the error alert only lives inside the form.
+                // After an error with Substances still null, the error alert is rendered here in
+                // place of the form.
                 if (!Error)
                 {
                     builder.AddMarkupContent(2, "<p><em>Loading...</em></p>");
+                }
+                else
+                {
+                    builder.OpenElement(8, "div");
+                    builder.AddAttribute(9, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(10, "Failed to connect or update (");
+                    builder.AddContent(11, ErrorMessage);
+                    builder.AddContent(12, ").");
+                    builder.CloseElement();
                 }
             }
             else
