@@ -192,8 +192,7 @@ namespace ChemSelectUI.Pages
                 builder.OpenComponent<InputCheckbox>(79);
                 builder.AddAttribute(80, "Value", item.IsSelected);
                 // Each tick sets IsSelected and saves that single item at once. An exception from
-                // substanceUpdate here is not caught, so Error and ErrorMessage are not set by
-                // this path.
+                // substanceUpdate here is caught in SaveItem, which sets Error and ErrorMessage.
                 builder.AddAttribute(81, "ValueChanged", EventCallback.Factory.Create<bool>(this, async (bool value) =>
                 {
                     item.IsSelected = value;
@@ -222,7 +221,15 @@ namespace ChemSelectUI.Pages
 
         private async Task SaveItem(SubstanceViewModel item)
         {
-            await Data!.substanceUpdate(item);
+            try
+            {
+                await Data!.substanceUpdate(item);
+            }
+            catch (Exception ex)
+            {
+                Error = true;
+                ErrorMessage = ex.Message;
+            }
         }
 
         private async Task SaveAndNavigate()
