@@ -63,6 +63,7 @@ namespace ChemSelectUI.Pages
 
         [Parameter] public string? Id { get; set; }
         public bool Busy { get; set; }
+        private bool SavePending = false;
         /// <summary>
         /// Set by a failed load or a failed save. While Substance is still null, it also suppresses
         /// the loading text.
@@ -1774,66 +1775,76 @@ namespace ChemSelectUI.Pages
             currentSection = section;
         }
         /// <summary>
-        /// This is async void, so callers cannot await it and exceptions thrown after the first
-        /// await are not caught by them. Rapid changes can overlap. SaveIfValid then skips any save
-        /// that starts while an earlier one is still Busy, including the 1.5 second display delay,
-        /// so a change made during that window is not saved until the next change.
+        /// This is async void, so callers cannot await it; it shows its own exceptions in the
+        /// error banner. Rapid changes can overlap. SaveIfValid then defers any save that starts
+        /// while an earlier one is still Busy, including the 1.5 second display delay, and runs
+        /// it once that save has finished.
         /// </summary>
         private async void CalculateFactors()
         {
-            if (Substance.IsGas)
+            try
             {
-                // A gas substance with no release option is looked up as 415001. The resulting
-                // colorValue is not used in this method.
-                int? colorValue = await SubsEvaluation.GetColorFromPicklist("415", Substance.Expo_GasRelease ?? 415001);
-                ExpoResultList = await SubsEvaluation.CalculateFactorsForGas(Substance);
+                if (Substance.IsGas)
+                {
+                    // A gas substance with no release option is looked up as 415001. The resulting
+                    // colorValue is not used in this method.
+                    int? colorValue = await SubsEvaluation.GetColorFromPicklist("415", Substance.Expo_GasRelease ?? 415001);
+                    ExpoResultList = await SubsEvaluation.CalculateFactorsForGas(Substance);
+                    await SaveIfValid(true);
+                    return;
+                }
+
+                // A null result leaves the flags and ExpoResultList as they were, but the product
+                // concentration rule, the Ft update and the save below still run.
+                ChemSelectLib.ViewModel.UseCaseViewModel? tempUc = await SubsEvaluation.CalculateExpositionForSubstances(Substance);
+                if (tempUc != null)
+                {
+                    IsUseCaseFormulation = tempUc.Expo_Formulation;
+                    IsUseCaseUse = tempUc.Expo_Use;
+                    // Both flags follow the same rule as at the field declarations.
+                    IsWorkerRelevance = tempUc.Expo_Relevance_CommercialConsumer != 2;
+                    IsConsumerRelevance = tempUc.Expo_Relevance_CommercialConsumer != 1;
+                    ExpoResultList = tempUc.ExpositionResults;
+                    IsUseCaseProduct = !tempUc.Expo_Relevance_2_IsProcessAid;
+                }
+                // IsUseCaseProduct is checked after the block above and also applies when no use case
+                // came back. It starts false, so 410001 is written unless a use case has marked the
+                // case as a product.
+                if (!IsUseCaseProduct)
+                {
+                    Substance.Expo_ConcentrationProduct = 410001;//100% Gehalt
+                }
+
+
+
+                // Ft for the matching rows defaults to 1. Any rating of 5 among long-range PBT, PMT
+                // and ozone depletion sets it to 0.15. If all three are 1, it becomes 0.25. The two
+                // conditions cannot both hold, so the order of the checks does not matter.
+                decimal temp = 1M;
+                if (Substance.Evaluation_Env_PBT_Fern == 5 || Substance.Evaluation_Env_PMT == 5 || Substance.Evaluation_Climate_OzoneDepletion == 5)
+                {
+                    temp = 0.15M;
+                }
+                if (Substance.Evaluation_Env_PBT_Fern == 1 && Substance.Evaluation_Env_PMT == 1 && Substance.Evaluation_Climate_OzoneDepletion == 1)
+                {
+                    temp = 0.25M;
+                }
+                // Only rows with SchutzgutId 3 and PfadId 12 get Ft. All other rows keep the value
+                // from the calculation.
+                foreach (var item in ExpoResultList.Where(x => x.SchutzgutId == 3 && x.PfadId == 12))
+                {
+                    item.Ft = temp;
+                }
                 await SaveIfValid(true);
                 return;
             }
-
-            // A null result leaves the flags and ExpoResultList as they were, but the product
-            // concentration rule, the Ft update and the save below still run.
-            ChemSelectLib.ViewModel.UseCaseViewModel? tempUc = await SubsEvaluation.CalculateExpositionForSubstances(Substance);
-            if (tempUc != null)
+            catch (Exception e)
             {
-                IsUseCaseFormulation = tempUc.Expo_Formulation;
-                IsUseCaseUse = tempUc.Expo_Use;
-                // Both flags follow the same rule as at the field declarations.
-                IsWorkerRelevance = tempUc.Expo_Relevance_CommercialConsumer != 2;
-                IsConsumerRelevance = tempUc.Expo_Relevance_CommercialConsumer != 1;
-                ExpoResultList = tempUc.ExpositionResults;
-                IsUseCaseProduct = !tempUc.Expo_Relevance_2_IsProcessAid;
+                Success = false;
+                Error = true;
+                ErrorMessage = e.Message;
+                StateHasChanged();
             }
-            // IsUseCaseProduct is checked after the block above and also applies when no use case
-            // came back. It starts false, so 410001 is written unless a use case has marked the
-            // case as a product.
-            if (!IsUseCaseProduct)
-            {
-                Substance.Expo_ConcentrationProduct = 410001;//100% Gehalt
-            }
-
-
-
-            // Ft for the matching rows defaults to 1. Any rating of 5 among long-range PBT, PMT
-            // and ozone depletion sets it to 0.15. If all three are 1, it becomes 0.25. The two
-            // conditions cannot both hold, so the order of the checks does not matter.
-            decimal temp = 1M;
-            if (Substance.Evaluation_Env_PBT_Fern == 5 || Substance.Evaluation_Env_PMT == 5 || Substance.Evaluation_Climate_OzoneDepletion == 5)
-            {
-                temp = 0.15M;
-            }
-            if (Substance.Evaluation_Env_PBT_Fern == 1 && Substance.Evaluation_Env_PMT == 1 && Substance.Evaluation_Climate_OzoneDepletion == 1)
-            {
-                temp = 0.25M;
-            }
-            // Only rows with SchutzgutId 3 and PfadId 12 get Ft. All other rows keep the value
-            // from the calculation.
-            foreach (var item in ExpoResultList.Where(x => x.SchutzgutId == 3 && x.PfadId == 12))
-            {
-                item.Ft = temp;
-            }
-            await SaveIfValid(true);
-            return;
         }
         /// <summary>
         /// Liefert die Farbe für das Bewertungskästchen im Faktorenbereich unten
@@ -1874,9 +1885,9 @@ namespace ChemSelectUI.Pages
         /// <param name="success">True if validation was successfull</param>
         private async Task SaveIfValid(bool success)
         {
-            // While a save or its success display is running, further save requests are ignored
-            // rather than queued.
-            if (Busy == true) { return; }
+            // While a save or its success display is running, further save requests are remembered
+            // and run once after it has finished.
+            if (Busy == true) { SavePending = true; return; }
             // With false, both banners are reset and nothing is saved. This path does not touch
             // Busy.
             if (success == false)
@@ -1910,6 +1921,11 @@ namespace ChemSelectUI.Pages
                     // not call StateHasChanged.
                     ErrorMessage = e.Message;
                     Busy = false;
+                }
+                if (SavePending)
+                {
+                    SavePending = false;
+                    await SaveIfValid(true);
                 }
             }
         }
