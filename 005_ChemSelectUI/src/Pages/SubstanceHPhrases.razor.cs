@@ -384,6 +384,7 @@ namespace ChemSelectUI.Pages
                                 // empty catch turns that into "nothing to remove". Remove drops
                                 // only one matching entry.
                                 Substance.Substance_HPhrases.Remove(Substance.Substance_HPhrases.Where(x => x.HPhraseId == "1" || x.HPhraseId == "-1" || x.HPhraseId == "10" || x.HPhraseId == "-11").First());
+                                HPhrasesList.Where(x => x.Id == "1" || x.Id == "-1" || x.Id == "10" || x.Id == "-11").ToList().ForEach(x => x.IsSelected = false);
                                 HPhrasesList.Where(x => x.Id == item.Id).FirstOrDefault().IsSelected = true;
                             }
                             catch (Exception)
@@ -396,6 +397,7 @@ namespace ChemSelectUI.Pages
                             try
                             {
                                 Substance.Substance_HPhrases.Remove(Substance.Substance_HPhrases.Where(x => x.HPhraseId == "2" || x.HPhraseId == "-2" || x.HPhraseId == "20").First());
+                                HPhrasesList.Where(x => x.Id == "2" || x.Id == "-2" || x.Id == "20").ToList().ForEach(x => x.IsSelected = false);
                             }
                             catch (Exception)
                             {
@@ -407,6 +409,7 @@ namespace ChemSelectUI.Pages
                             try
                             {
                                 Substance.Substance_HPhrases.Remove(Substance.Substance_HPhrases.Where(x => x.HPhraseId == "3" || x.HPhraseId == "-3" || x.HPhraseId == "30").First());
+                                HPhrasesList.Where(x => x.Id == "3" || x.Id == "-3" || x.Id == "30").ToList().ForEach(x => x.IsSelected = false);
                             }
                             catch (Exception)
                             {
