@@ -38,7 +38,7 @@ namespace ChemSelectUI.Pages
         private EditForm? editForm;
         private bool Error;
 
-        private List<HPhraseViewModel> PhysChemHphrases;
+        private List<HPhraseViewModel> PhysChemHphrases = new List<HPhraseViewModel>();
 
         /// <summary>
         /// Blazor's scoped-CSS attribute for this component. Every plain element gets it so the
