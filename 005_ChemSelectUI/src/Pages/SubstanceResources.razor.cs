@@ -26,6 +26,7 @@ public class SubstanceResources : ComponentBase
     private EditForm editForm;
     private bool Error;
     private bool Success;
+    private bool SavePending;
 
     private List<PicklistViewModel> PicklistResourcesEcologicalValue { get; set; }
     private List<PicklistViewModel> PicklistResourcesInternationalStandards { get; set; }
@@ -858,10 +859,11 @@ public class SubstanceResources : ComponentBase
     /// <returns></returns>
     private async Task SaveIfValid(Boolean success)
     {
-        // A change made while Busy is still evaluated and validated by CalculateResult but skipped
-        // here, so it only reaches the data service with the next change after Busy clears.
+        // A change made while Busy is still evaluated and validated by CalculateResult. It is
+        // marked as pending here and saved once the running save has finished.
         if (this.Busy == true)
         {
+            this.SavePending = true;
             return;
         }
 
@@ -889,12 +891,18 @@ public class SubstanceResources : ComponentBase
                 this.Error = false;
                 this.StateHasChanged();
                 // Keeps the success banner visible for 1.5 seconds. Busy stays true for the whole
-                // delay, so edits in that window are not saved on their own.
+                // delay, so edits in that window are saved once the delay ends.
                 await Task.Delay(1500);
 
                 this.Success = false;
                 this.StateHasChanged();
                 this.Busy = false;
+
+                if (this.SavePending)
+                {
+                    this.SavePending = false;
+                    await SaveIfValid(this.editForm.EditContext.Validate());
+                }
             }
             catch (Exception ex)
             {
