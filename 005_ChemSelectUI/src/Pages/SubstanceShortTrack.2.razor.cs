@@ -100,8 +100,8 @@ namespace ChemSelectUI.Pages
         {
             
 
-            // Each call saves separately, so this gives three saves. A save dropped by the Busy
-            // check leaves its change unsaved until a later save runs.
+            // Each call saves separately, so this gives three saves. A save that arrives while
+            // another runs waits for it to finish.
             await NotClassifiedCertainRange("200");
             await NotClassifiedCertainRange("300");
             await NotClassifiedCertainRange("400");
@@ -207,10 +207,9 @@ namespace ChemSelectUI.Pages
                         // them, are ignored without any message.
                         if (word.Length > 2)
                         {
-                            // A word matches when its text without "H" occurs inside an id, or its
-                            // upper-case form does. Contains takes the first partial match, so
-                            // "H30" may hit any id containing "30".
-                            HPhraseViewModel item = tempHP.Where(x => x.Id.Contains(word.Replace("H","")) || x.Id.Contains(word.ToUpper())).FirstOrDefault();
+                            // A word matches when its text without "H" or "h" equals an id, or
+                            // its upper-case or typed form does.
+                            HPhraseViewModel item = tempHP.Where(x => x.Id == word.Replace("H", "").Replace("h", "") || x.Id == word.ToUpper() || x.Id == word).FirstOrDefault();
 
                             if (item != null)
                             {
@@ -262,9 +261,9 @@ namespace ChemSelectUI.Pages
             // Saving is skipped silently while the form has validation messages.
             if (EditContext.GetValidationMessages().Count() == 0)
             {
-                // Busy stops overlapping saves. A call that arrives while a save runs returns
-                // without saving, so its change is saved only by a later call.
-                if (Busy) return;
+                // Busy stops overlapping saves. A call that arrives while a save runs waits for it
+                // to finish and then saves.
+                while (Busy) await Task.Delay(100);
                 Busy = true;
                 if (Substance != null) {
                     try
@@ -275,7 +274,7 @@ namespace ChemSelectUI.Pages
                         Error = false;
                         StateHasChanged();
                         // Keeps the success notice visible for 1.5 seconds; Busy stays set for
-                        // that time, so saves in this window are dropped.
+                        // that time, so saves in this window wait.
                         await Task.Delay(1500);
                         Success = false;
                         StateHasChanged();
@@ -298,8 +297,8 @@ namespace ChemSelectUI.Pages
         {
             if (Substance != null && hPhrase != null)
             {
-                // The change is saved before the replacement marker is added, so the marker added
-                // below is not saved here.
+                // The change is saved before the replacement marker is added, and the marker added
+                // below is saved after it.
                 this.Substance.Substance_HPhrases.Remove(hPhrase);
                 await Save();
 
@@ -320,7 +319,8 @@ namespace ChemSelectUI.Pages
                             HPhrase = item
                         });
                     }
-                    // The added marker is saved only with the next successful save.
+                    // The added marker is saved here.
+                    await Save();
                     StateHasChanged();
                 }
                 else
