@@ -48,14 +48,23 @@ namespace ChemSelectUI.Pages
             builder.CloseComponent();
 
             // Until the substance has been read, only the page title and a loading note render. If
-            // the substance read failed, Substance stays null and Error is true, so only the title
-            // renders. The error alert lives inside the form content, which is never built in that
-            // case.
+            // the substance read failed, Substance stays null and Error is true, so the title and
+            // an error alert render, because the form content is never built in that case.
             if (Substance is null)
             {
                 if (!Error)
                 {
                     builder.AddMarkupContent(3, "<p " + Scope + "><em " + Scope + ">Loading...</em></p>");
+                }
+                else
+                {
+                    builder.OpenElement(211, "div");
+                    builder.AddAttribute(212, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddAttribute(213, Scope);
+                    builder.AddContent(214, "Failed to connect or update (");
+                    builder.AddContent(215, ErrorMessage);
+                    builder.AddContent(216, ").");
+                    builder.CloseElement();
                 }
                 return;
             }
