@@ -171,6 +171,7 @@ namespace ChemSelectUI.Pages {
             Open( "h1", "h5 ms-2 mb-0" );
             // ScrollToTop moves focus here. The id must stay unique on the page.
             builder.AddAttribute( seq++, "id", "TippsTricksHeader" );
+            builder.AddAttribute( seq++, "tabindex", "-1" );
             Text( Loc.Localize( "Start_TippsTricksHeader" ) );
             Close();
             Close();
