@@ -82,11 +82,20 @@ namespace ChemSelectUI.Services
             get { return _userId; } 
             }
 
-        private async void SetUserId()
+        private void SetUserId()
         {
             if (_username != null)
             {
-                var user = await _userManager.FindByNameAsync(_username);
+                string name = _username;
+                ApplicationUser? user = null;
+                try
+                {
+                    user = Task.Run(() => _userManager.FindByNameAsync(name)).GetAwaiter().GetResult();
+                }
+                catch (Exception e)
+                {
+                    _logger.LogWarning(e, "Lookup of "+name+" failed");
+                }
                 if (user != null)
                 {
                     try
@@ -256,7 +265,7 @@ namespace ChemSelectUI.Services
             {
                 consentInfo.ShowName = userIdentityName;    
                 _logger.LogTrace("Login "+userIdentityName);
-            _navigationManager.NavigateTo("AnonLogin?id="+userIdentityName, true);
+            _navigationManager.NavigateTo("AnonLogin?id="+Uri.EscapeDataString(userIdentityName), true);
             }
 
             else
