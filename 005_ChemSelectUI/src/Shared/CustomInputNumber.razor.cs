@@ -33,7 +33,11 @@ __builder.CloseElement();
             if (inputValue != null && decimal.TryParse(inputValue, out var parsedValue))
             {
                 // Erst runden und in den CurrentValueAsString schreiben. Die Property CurrentValue wird dann in TryParseValueFromString gesetzt (per Referenz zurückgegeben)
-                CurrentValueAsString = parsedValue.ToString("#.######");
+                CurrentValueAsString = parsedValue.ToString("0.######");
+            }
+            else if (string.IsNullOrWhiteSpace(inputValue))
+            {
+                CurrentValueAsString = "";
             }
         }
 
@@ -70,9 +74,8 @@ __builder.CloseElement();
                 return "";
             }
 
-            // "#." drops a leading zero and gives an empty string for zero: 0.5 shows as ".5" and
-            // 0 shows as "", which then parses back to null.
-            return value.Value.ToString("#.######");
+            // "0." keeps a leading zero: 0.5 shows as "0.5" and 0 shows as "0".
+            return value.Value.ToString("0.######");
         }
 
         protected override void OnParametersSet()
@@ -81,21 +84,40 @@ __builder.CloseElement();
             // und somit kommt die Fehlermeldung bei der Validierung, wenn eine Zahl keine ganze Zahl ist.
             if (EditContext is not null)
             {
-              // The handler is attached on every parameter set and never detached, so each
-              // re-render adds one more subscription.
+              // The handler is detached before being attached, so only one subscription exists.
+              EditContext.OnFieldChanged -= FieldChanged;
               EditContext.OnFieldChanged += FieldChanged;
               // Base parameter handling only runs when a cascading EditContext exists.
               base.OnParametersSet();
             }
         }
+        private bool notifyingField;
+
         private void FieldChanged(object? sender, FieldChangedEventArgs e)
         {
-            if (EditContext is not null)
+            if (EditContext is not null && !notifyingField)
             {
               // Re-raises the change for this field whenever any field in the form changes, so its
               // validation runs again.
-              EditContext.NotifyFieldChanged(FieldIdentifier);
+              notifyingField = true;
+              try
+              {
+                  EditContext.NotifyFieldChanged(FieldIdentifier);
+              }
+              finally
+              {
+                  notifyingField = false;
+              }
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && EditContext is not null)
+            {
+                EditContext.OnFieldChanged -= FieldChanged;
+            }
+            base.Dispose(disposing);
         }
     }
 }
