@@ -27,10 +27,16 @@ public partial class CustomNavLink
     [Inject]
     private LocService Loc { get; set; } = null!;
 
-    protected override async Task OnInitializedAsync()
+    public override Task SetParametersAsync(ParameterView parameters)
     {
-        // Runs once at initialization, so the default button classes are prefixed a single time;
-        // later parameter updates overwrite this value without the prefix.
+        AdditionalClass = string.Empty;
+        AdditionalStyle = string.Empty;
+        return base.SetParametersAsync(parameters);
+    }
+
+    protected override async Task OnParametersSetAsync()
+    {
+        // Runs after every parameter update, so the default button classes are prefixed to the caller's value each time.
         AdditionalClass = "btn btn-sm m-1 me-0 fw-bold " + this.AdditionalClass;
         // The default font size comes first, so a font-size in the caller's style wins.
         AdditionalStyle = "font-size:0.85rem;" + this.AdditionalStyle;
