@@ -18,7 +18,7 @@ namespace ChemSelectUI.Shared {
         /// </summary>
         private bool collapseNavMenu = true;
 
-        private string NavMenuCssClass => collapseNavMenu ? "null" : "collapse";
+        private string NavMenuCssClass => collapseNavMenu ? "collapse" : "null";
 
         [Inject]
         private LocService Loc { get; set; }
