@@ -726,11 +726,13 @@ public class SubstanceForm : ComponentBase
             // Pass the array and the string with the CLP substances (H-Phrases)
             // After the substance is saved the H-Phases will be added automatically.
             var (clplist, clphphrase) = await SubsEvaluation.CheckClpList(Substance.CAS, Substance.EC);
+            var clpResultChanged = clphphrase != HPhrasesOnClpList;
             ArrayClpHPhrases = clplist;
             HPhrasesOnClpList = clphphrase;
-            // The switch defaults to on whenever the list returned entries. The user can turn it
-            // off before saving to skip taking over the statements.
-            UpdateHphraseOn = ArrayClpHPhrases.Length != 0;
+            // The switch defaults to on whenever a changed list result has entries. The user can
+            // turn it off before saving to skip taking over the statements.
+            if (clpResultChanged)
+                UpdateHphraseOn = ArrayClpHPhrases.Length != 0;
         }
     }
 
