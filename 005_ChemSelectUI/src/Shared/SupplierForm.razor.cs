@@ -24,6 +24,7 @@ namespace ChemSelectUI.Shared
         private string Message = string.Empty;
 
         public bool Busy { get; set; } = false; // to make only one save call possible
+        private bool SavePending = false; // a change arrived while a save was running
         [Parameter] public bool Error { get; set; } = false; // error handling
         [Parameter] public bool IsAdd { get; set; } = false;
         private bool showDialog = false;
@@ -399,10 +400,10 @@ namespace ChemSelectUI.Shared
         private async Task SaveIfValid(bool success)
             {
             // Only one save runs at a time. A change that arrives while a save is still awaiting
-            // the data service returns here without being queued, so only the next change after
-            // the save finishes is sent.
+            // the data service is marked as pending and sent once the running save finishes.
             if (Busy)        //  if we are already saving... 
             {
+                SavePending = true;
                 return; 
             }
 
@@ -468,6 +469,12 @@ namespace ChemSelectUI.Shared
                         Busy = false;
                     }
 
+                    // A change that arrived during this save is sent now with the current values.
+                    if (SavePending)
+                    {
+                        SavePending = false;
+                        await SubmitForm();
+                    }
                 }  // == else nix tun
             
         }
