@@ -70,9 +70,9 @@ namespace ChemSelectAPI.Controllers
 
           if (strukturverwandtJsonContent != null)
           {
-            // This searches CasNumber, not CAS, using a substring test; a null CasNumber throws,
-            // and only the first match is returned.
-            var matchingItem = strukturverwandtJsonContent.Where(x => x.CasNumber.Contains(CasNo)).FirstOrDefault();
+            // This searches CasNumber, not CAS, comparing each listed number whole; entries without
+            // a CasNumber are skipped, and only the first match is returned.
+            var matchingItem = strukturverwandtJsonContent.Where(x => x.CasNumber != null && x.CasNumber.Split(new[] { ';', ' ', ',', '/' }, StringSplitOptions.RemoveEmptyEntries).Contains(CasNo)).FirstOrDefault();
 
             if (matchingItem != null)
             {
