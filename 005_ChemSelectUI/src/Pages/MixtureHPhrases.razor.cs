@@ -35,6 +35,7 @@ namespace ChemSelectUI.Pages
         private new EditContext? EditContext;
         private bool Error;
         private bool Busy;
+        private bool SavePending;
         private bool ShowInputHelp;
 
         private int HPhraseSelected { get; set; }
@@ -917,9 +918,9 @@ namespace ChemSelectUI.Pages
             // changes stay in memory and are not written.
             if (EditContext.GetValidationMessages().Count() == 0)
             {
-                // Busy drops a save that starts while another is still awaiting mixtureUpdate, so
-                // the second change is not written by that call.
-                if (Busy) return;
+                // A save that starts while another is still awaiting mixtureUpdate is made once
+                // that one has finished.
+                if (Busy) { SavePending = true; return; }
                 Busy = true;
                 if (Mixture is not null)
                 {
@@ -937,6 +938,11 @@ namespace ChemSelectUI.Pages
                         ErrorMessage = ex.Message;
                         Message = $"Error in Save: {ex.Message}";
                         Busy = false;
+                    }
+                    if (SavePending)
+                    {
+                        SavePending = false;
+                        await Save();
                     }
                 }
             }

@@ -26,6 +26,7 @@ namespace ChemSelectUI.Pages
 
         private MixtureViewModel? Mixture;
         public bool Busy { get; set; }
+        private bool SavePending;
 
         private bool ShowMessage { get; set; }
 
@@ -40,7 +41,10 @@ namespace ChemSelectUI.Pages
         private async Task SaveIfValid(bool success)
         {
             if (Busy)
+            {
+                SavePending = success;
                 return;
+            }
 
             if (!success)
             {
@@ -65,6 +69,11 @@ namespace ChemSelectUI.Pages
                     Error = true;
                     ErrorMessage = exc.Message;
                     Busy = false;
+                }
+                if (SavePending)
+                {
+                    SavePending = false;
+                    await SaveIfValid(true);
                 }
             }
         }

@@ -54,6 +54,7 @@ public class SubstanceEnvironmentalHazard : ComponentBase
     ///     Flag indicating that a save is in progress.
     /// </summary>
     public bool Busy { get; set; }
+    private bool SavePending;
 
 
 
@@ -100,10 +101,13 @@ public class SubstanceEnvironmentalHazard : ComponentBase
     /// <param name="success"> Checks result from Blazor validation service. </param>
     private async Task SaveIfValid(bool success)
     {
-        // A save that is already running, including its 1.5 second banner pause, makes any further
-        // submit a no-op.
+        // A save that is already running, including its 1.5 second banner pause, remembers any
+        // further submit and makes it once it has finished.
         if (Busy)
+        {
+            SavePending = success;
             return;
+        }
 
         // A failed validation clears both banners and leaves Busy untouched, so the next valid
         // submit can still run.
@@ -134,7 +138,7 @@ public class SubstanceEnvironmentalHazard : ComponentBase
                 
                 StateHasChanged();
                 // The success banner stays up for 1.5 seconds. Busy stays true for that time, so
-                // clicks during the pause return early and cannot start a second update.
+                // clicks during the pause cannot start a second update at once.
                 await Task.Delay(1500);
                 Success = false;
                 StateHasChanged();
@@ -149,6 +153,11 @@ public class SubstanceEnvironmentalHazard : ComponentBase
                 // earlier error text.
                 ErrorMessage += ex.Message;
                 Busy = false;
+            }
+            if (SavePending)
+            {
+                SavePending = false;
+                await SaveIfValid(true);
             }
         }
     }

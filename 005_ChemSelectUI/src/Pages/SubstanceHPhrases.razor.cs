@@ -35,6 +35,7 @@ namespace ChemSelectUI.Pages
         private bool Error;
         private string ErrorMessage = string.Empty;
         private bool Busy;
+        private bool SavePending;
         private bool ShowInputHelp;
         private string InputSearch { get; set; } = string.Empty;
         private string Message { get; set; } = string.Empty;
@@ -522,10 +523,11 @@ namespace ChemSelectUI.Pages
             // of it.
             if (EditContext.GetValidationMessages().Count() == 0)
             {
-                // A save that arrives while another is running returns without storing anything.
-                // The caller's in-memory changes stay, but they are not persisted by that call.
+                // A save that arrives while another is running is made once that one has
+                // finished, with the caller's in-memory changes.
                 if (Busy)
                 {
+                    SavePending = true;
                     return;
                 }
                 Busy = true;
@@ -543,6 +545,11 @@ namespace ChemSelectUI.Pages
                         Error = true;
                         ErrorMessage = ex.Message;
                         Busy = false;
+                    }
+                    if (SavePending)
+                    {
+                        SavePending = false;
+                        await Save();
                     }
                 }
             }

@@ -29,6 +29,7 @@ namespace ChemSelectUI.Pages
         private bool Error = false;
         private bool Success = false;
         private bool Busy = false;
+        private bool SavePending = false;
 
         string EvaluationColor(int? value)
         {
@@ -40,9 +41,9 @@ namespace ChemSelectUI.Pages
             // Validate the entire model
             if (EditContext!.GetValidationMessages().Count() == 0)
             {
-                // Busy drops a save that starts while another is in progress. If Substance is
-                // null, Busy is never reset.
-                if (Busy) return;
+                // A save that starts while another is in progress is made after it. If Substance
+                // is null, Busy is never reset.
+                if (Busy) { SavePending = true; return; }
                 Busy = true;
                 if (Substance != null)
                 {
@@ -66,6 +67,11 @@ namespace ChemSelectUI.Pages
                         Error = true;
                         ErrorMessage = ex.Message;
                         Busy = false;
+                    }
+                    if (SavePending)
+                    {
+                        SavePending = false;
+                        await SaveIfValid();
                     }
                 }
             }

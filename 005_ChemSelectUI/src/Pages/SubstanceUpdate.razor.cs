@@ -33,6 +33,7 @@ namespace ChemSelectUI.Pages
 
         private string ErrorMessage = string.Empty;
         private bool Busy = false;
+        private bool SavePending = false;
         private bool Success = false;
         private bool Error = false;
         private bool IsPartOfMixture = false;
@@ -43,12 +44,14 @@ namespace ChemSelectUI.Pages
 
 
         /// <summary>
-        /// The same Busy guard as the create page; closeForm is accepted but not used here.
+        /// One save runs at a time, and one that arrives meanwhile is made after it; closeForm is
+        /// accepted but not used here.
         /// </summary>
         private async Task ValidationResultAsync(bool success, bool closeForm)
         {
             if(Busy)
             {
+                SavePending = success;
                 return;
             }
 
@@ -86,6 +89,11 @@ namespace ChemSelectUI.Pages
                     Error = true;
                     ErrorMessage = ex.Message;
                     Busy = false;
+                }
+                if (SavePending)
+                {
+                    SavePending = false;
+                    await ValidationResultAsync(true, closeForm);
                 }
 
             }

@@ -19,6 +19,7 @@ namespace ChemSelectUI.Pages
         public EventCallback<bool> ValidationResult { get; set; }
         [Parameter] public string? Id { get; set; }
         public bool Busy { get; set; }
+        private bool SavePending;
 
         private string ErrorMessage = String.Empty;
         [Inject] private SubstanceEvaluation SubsEvaluation { get; set; }
@@ -62,8 +63,8 @@ namespace ChemSelectUI.Pages
         private async Task SaveIfValid(bool success)
         {
             // A save that starts while another is still running, or while the success message is
-            // still showing, returns here at once and is dropped.
-            if (Busy) { return; }
+            // still showing, is remembered and made once that save has finished.
+            if (Busy) { SavePending = success; return; }
             if (!success)
             {
                 // Invalid input clears both the success and the error message, and nothing is
@@ -83,7 +84,7 @@ namespace ChemSelectUI.Pages
 
                     // The success message is rendered first, kept on screen for 1500 ms and then
                     // hidden. Busy stays true for the whole delay, so a second change made inside
-                    // that window is not saved.
+                    // that window is saved after it.
                     StateHasChanged();
                     await Task.Delay(1500);
                     Success = false;
@@ -98,6 +99,11 @@ namespace ChemSelectUI.Pages
                     // visible once Substance is loaded.
                     ErrorMessage = e.Message;
                     Busy = false;
+                }
+                if (SavePending)
+                {
+                    SavePending = false;
+                    await SaveIfValid(true);
                 }
             }
         }

@@ -44,6 +44,7 @@ namespace ChemSelectUI.Pages
 
         // autosave
         public bool Busy { get; set; }
+        private bool SavePending;
 
         private List<ExpositionStepsViewModel> ExpositionSteps { get; set; }
         public ExpositionStepsViewModel CurrentExpositionStep { get; set; }
@@ -631,9 +632,10 @@ namespace ChemSelectUI.Pages
         private async Task SaveIfValid(bool success)
         {
             // A save requested while another is running, including during the 1.5 s success
-            // banner, is dropped rather than queued.
+            // banner, is remembered and made once that save has finished.
             if (Busy == true)
             {
+                SavePending = success;
                 return;
             }
 
@@ -655,7 +657,7 @@ namespace ChemSelectUI.Pages
                     Error = false;
                     StateHasChanged();
                     // The banner stays visible for 1.5 s. Busy is only cleared afterwards, so
-                    // autosaves that arrive in this window are ignored.
+                    // autosaves that arrive in this window wait for it.
                     await Task.Delay(1500);
                     Success = false;
                     StateHasChanged();
@@ -667,6 +669,11 @@ namespace ChemSelectUI.Pages
                     Error = true;
                     ErrorMessage = ex.Message;
                     Busy = false;
+                }
+                if (SavePending)
+                {
+                    SavePending = false;
+                    await SaveIfValid(true);
                 }
             }
         }
