@@ -66,6 +66,15 @@ namespace ChemSelectUI.Pages
                 {
                     builder.AddMarkupContent(3, "<p " + CssScope + "><em " + CssScope + ">Loading...</em></p>");
                 }
+                else
+                {
+                    builder.OpenElement(3, "div");
+                    builder.AddAttribute(4, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(5, "Failed to connect or update (");
+                    builder.AddContent(6, ErrorMessage);
+                    builder.AddContent(7, ").");
+                    builder.CloseElement();
+                }
                 return;
             }
 
@@ -330,9 +339,8 @@ namespace ChemSelectUI.Pages
                 }
                 catch (Exception e)
                 {
-                    // Setting Error while Mixture may still be null suppresses the loading text;
-                    // the error alert itself only renders inside the form, which needs a loaded
-                    // mixture.
+                    // Setting Error while Mixture may still be null shows the error alert in place
+                    // of the loading text.
                     ErrorMessage = e.Message;
                     Error = true;
                 }

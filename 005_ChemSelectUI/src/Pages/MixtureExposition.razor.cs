@@ -77,7 +77,7 @@ namespace ChemSelectUI.Pages
                 try
                 {
                     // Any exception from either load ends up in ErrorMessage and sets Error. If
-                    // the mixture load fails, Mixture stays null and only the title renders.
+                    // the mixture load fails, Mixture stays null and the title and the error render.
                     Success = false;
                     Mixture = await Data.mixtureById(Id);
                     useCaseList = await Data.usecaseIndex();
@@ -123,11 +123,22 @@ namespace ChemSelectUI.Pages
             builder.CloseComponent();
 
             // While Mixture is null, the loading hint shows only if no error occurred. After a
-            // failed load the page stays blank below the title.
+            // failed load the error shows below the title.
             if (Mixture == null)
             {
                 if (!Error)
+                {
                     builder.AddMarkupContent(3, "<p><em>Loading...</em></p>");
+                }
+                else
+                {
+                    builder.OpenElement(3, "div");
+                    builder.AddAttribute(4, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(5, "Failed to connect or update (");
+                    builder.AddContent(6, ErrorMessage);
+                    builder.AddContent(7, ").");
+                    builder.CloseElement();
+                }
                 return;
             }
 

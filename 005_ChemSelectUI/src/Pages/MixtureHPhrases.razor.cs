@@ -56,6 +56,15 @@ namespace ChemSelectUI.Pages
                 {
                     builder.AddMarkupContent(3, "<p><em>Loading...</em></p>");
                 }
+                else
+                {
+                    builder.OpenElement(3, "div");
+                    builder.AddAttribute(4, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(5, "Failed to connect or update (");
+                    builder.AddContent(6, ErrorMessage);
+                    builder.AddContent(7, ").");
+                    builder.CloseElement();
+                }
             }
             else
             {

@@ -292,13 +292,22 @@ public class MixtureSubstitute : ComponentBase
         builder.AddAttribute(1, "ChildContent", (RenderFragment)(title => title.AddContent(0, Loc.Localize("MD_Substitution_PageTitle"))));
         builder.CloseComponent();
 
-        // While loading, or after a failed load, only the title is rendered. The error text is
-        // shown inside the form, so it cannot appear while Mixture is null.
+        // While loading only the title and the loading text are rendered, after a failed load the
+        // title and the error text.
         if (Mixture is null)
         {
             if (!Error)
             {
                 builder.AddMarkupContent(2, "<p><em>Loading...</em></p>");
+            }
+            else
+            {
+                builder.OpenElement(2, "div");
+                builder.AddAttribute(3, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                builder.AddContent(4, "Failed to connect or update (");
+                builder.AddContent(5, ErrorMessage);
+                builder.AddContent(6, ").");
+                builder.CloseElement();
             }
             return;
         }

@@ -82,13 +82,22 @@ namespace ChemSelectUI.Pages
             builder.AddAttribute(1, "ChildContent", (RenderFragment)(title => title.AddContent(2, LocalPageTitle())));
             builder.CloseComponent();
 
-            // While Substance is null, only the title and possibly a loading note are rendered.
-            // After a failed load, Error is true and not even the loading note shows.
+            // While Substance is null, only the title and a loading note are rendered. After a
+            // failed load, Error is true and the error shows in place of the loading note.
             if (Substance == null)
             {
                 if (!Error)
                 {
                     builder.AddMarkupContent(3, "<p><em>Loading...</em></p>");
+                }
+                else
+                {
+                    builder.OpenElement(3, "div");
+                    builder.AddAttribute(4, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(5, "Failed to connect or update (");
+                    builder.AddContent(6, ErrorMessage);
+                    builder.AddContent(7, ").");
+                    builder.CloseElement();
                 }
                 return;
             }

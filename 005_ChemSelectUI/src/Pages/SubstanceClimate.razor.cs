@@ -134,13 +134,22 @@ namespace ChemSelectUI.Pages
             builder.CloseComponent();
 
             // Substance stays null both while loading and after a failed read. Error alone decides
-            // whether the loading hint is shown, so a failed read leaves only the page title.
+            // whether the loading hint or the error is shown.
             if (Substance is null)
             {
                 //still loading, nothing is shown after a failed read
                 if (!Error)
                 {
                     builder.AddMarkupContent(2, "<p><em>Loading...</em></p>");
+                }
+                else
+                {
+                    builder.OpenElement(2, "div");
+                    builder.AddAttribute(3, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(4, "Failed to connect or update (");
+                    builder.AddContent(5, ErrorMessage);
+                    builder.AddContent(6, ").");
+                    builder.CloseElement();
                 }
                 return;
             }

@@ -318,7 +318,18 @@ public class SubstanceEnvironmentalHazard : ComponentBase
         if (Substance is null)
         {
             if (!Error)
+            {
                 builder.AddMarkupContent(2, "<p><em>Loading...</em></p>");
+            }
+            else
+            {
+                builder.OpenElement(2, "div");
+                builder.AddAttribute(3, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                builder.AddContent(4, "Failed to connect or update (");
+                builder.AddContent(5, ErrorMessage);
+                builder.AddContent(6, ").");
+                builder.CloseElement();
+            }
             return;
         }
 

@@ -38,7 +38,7 @@ namespace ChemSelectUI.Pages
 
         /// <summary>
         /// While this is null, BuildRenderTree renders only the title and either the loading text
-        /// or nothing, so every Substance access in the form depends on this null check.
+        /// or the error, so every Substance access in the form depends on this null check.
         /// </summary>
         public SubstanceViewModel Substance { get; set; }
         UseCaseViewModel uc { get; set; }
@@ -154,6 +154,15 @@ namespace ChemSelectUI.Pages
                     if (!Error)
                     {
                         __builder.AddMarkupContent(4, "<p><em>Loading...</em></p>");
+                    }
+                    else
+                    {
+                        __builder.OpenElement(4, "div");
+                        __builder.AddAttribute(5, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                        __builder.AddContent(6, "Failed to connect or update (");
+                        __builder.AddContent(7, ErrorMessage);
+                        __builder.AddContent(8, ").");
+                        __builder.CloseElement();
                     }
                 }
                 else

@@ -60,13 +60,21 @@ namespace ChemSelectUI.Pages
             builder.CloseComponent();
 
             // Until the load finishes, the page shows only the title and a loading hint. If the
-            // load fails before Substance is set, it shows only the title. The error alert lives
-            // inside the form, and the form needs Substance.
+            // load fails before Substance is set, it shows the title and the error.
             if (Substance == null)
             {
                 if (!Error)
                 {
                     builder.AddMarkupContent(3, $"<p {CssScope}><em {CssScope}>Loading...</em></p>");
+                }
+                else
+                {
+                    builder.OpenElement(3, "div");
+                    builder.AddAttribute(4, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(5, "Failed to connect or update (");
+                    builder.AddContent(6, ErrorMessage);
+                    builder.AddContent(7, ").");
+                    builder.CloseElement();
                 }
                 return;
             }

@@ -64,15 +64,23 @@ namespace ChemSelectUI.Pages
             builder.AddAttribute(1, "ChildContent", (RenderFragment)(title => title.AddContent(0, Loc.Localize("SD_Profile_PageTitle"))));
             builder.CloseComponent();
 
-            // Until OnInitializedAsync has loaded the substance nothing but the title is drawn. If
-            // loading failed, Error is set and Substance stays null, so the page shows neither the
-            // loading text nor the form, and the error alert (drawn only inside the form) is never
-            // reached.
+            // Until OnInitializedAsync has loaded the substance nothing but the title and the
+            // loading text is drawn. If loading failed, Error is set and Substance stays null, so
+            // the page shows the error in place of the loading text and the form.
             if (Substance == null)
             {
                 if (!Error)
                 {
                     builder.AddMarkupContent(2, $"<p {CssScope}><em {CssScope}>Loading...</em></p>");
+                }
+                else
+                {
+                    builder.OpenElement(2, "div");
+                    builder.AddAttribute(3, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(4, "Failed to connect or update (");
+                    builder.AddContent(5, ErrorMessage);
+                    builder.AddContent(6, ").");
+                    builder.CloseElement();
                 }
                 return;
             }

@@ -58,14 +58,22 @@ public class SubstanceResources : ComponentBase
         builder.AddAttribute(1, "ChildContent", (RenderFragment)(title => title.AddContent(2, Loc.Localize("SD_Resources_PageTitle"))));
         builder.CloseComponent();
 
-        // Until OnInitializedAsync has loaded the substance only the page title is rendered. When
-        // loading failed nothing else is shown either, because the error banner lives inside the
-        // form, which needs Substance.
+        // Until OnInitializedAsync has loaded the substance only the page title and the loading
+        // text are rendered. When loading failed the error takes the loading text's place.
         if (this.Substance == null)
         {
             if (!Error)
             {
                 builder.AddMarkupContent(3, "<p><em>Loading...</em></p>");
+            }
+            else
+            {
+                builder.OpenElement(3, "div");
+                builder.AddAttribute(4, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                builder.AddContent(5, "Failed to connect or update (");
+                builder.AddContent(6, ErrorMessage);
+                builder.AddContent(7, ").");
+                builder.CloseElement();
             }
             return;
         }

@@ -95,8 +95,7 @@ namespace ChemSelectUI.Pages
                 {
                     Success = false;
                     Error = true;
-                    // The exception text is shown in the red alert inside the form, so it is only
-                    // visible once Substance is loaded.
+                    // The exception text is shown in the red alert inside the form.
                     ErrorMessage = e.Message;
                     Busy = false;
                 }
@@ -134,8 +133,8 @@ namespace ChemSelectUI.Pages
                 }
                 catch (Exception e)
                 {
-                    // If loading fails, Substance can stay null. The page then renders only the
-                    // title, because the error alert lives inside the form.
+                    // If loading fails, Substance can stay null. The page then renders the title
+                    // and the error alert.
                     ErrorMessage = e.Message;
                     Error = true;
                 }
@@ -160,13 +159,22 @@ namespace ChemSelectUI.Pages
             builder.AddAttribute(1, "ChildContent", (RenderFragment)(title => title.AddContent(2, Loc.Localize("SD_HH_PageTitle"))));
             builder.CloseComponent();
 
-            // While Substance is null, only the title is rendered. The loading text is suppressed
-            // once an error has occurred.
+            // While Substance is null, only the title is rendered with the loading text, or with
+            // the error once one has occurred.
             if (Substance == null)
             {
                 if (!Error)
                 {
                     builder.AddMarkupContent(3, "<p><em>Loading...</em></p>");
+                }
+                else
+                {
+                    builder.OpenElement(3, "div");
+                    builder.AddAttribute(4, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                    builder.AddContent(5, "Failed to connect or update (");
+                    builder.AddContent(6, ErrorMessage);
+                    builder.AddContent(7, ").");
+                    builder.CloseElement();
                 }
                 return;
             }

@@ -30,13 +30,22 @@ public partial class UseCaseUpdate : ComponentBase
         }));
         builder.CloseComponent();
 
-        // Until UseCase is loaded only the title is rendered. A "Loading" note shows only when no
-        // error occurred, so a failed load leaves the page empty below the title.
+        // Until UseCase is loaded only the title is rendered. A "Loading" note shows when no
+        // error occurred, the error when the load failed.
         if (UseCase == null)
         {
             if (!Error)
             {
                 builder.AddMarkupContent(3, "<p b-xtny8crdwa><em b-xtny8crdwa>Loading...</em></p>");
+            }
+            else
+            {
+                builder.OpenElement(3, "div");
+                builder.AddAttribute(4, "class", "alert alert-danger pt-0 pb-0 mb-0");
+                builder.AddContent(5, "Failed to connect or update (");
+                builder.AddContent(6, ErrorMessage);
+                builder.AddContent(7, ").");
+                builder.CloseElement();
             }
             return;
         }
