@@ -615,8 +615,16 @@ namespace ChemSelectUI.Pages
                 {
                     return;
                 }
-                await Data.usecaseDelete(UseCase);
-                Nav.NavigateTo("/UseCase");
+                try
+                {
+                    await Data.usecaseDelete(UseCase);
+                    Nav.NavigateTo("/UseCase");
+                }
+                catch (Exception ex)
+                {
+                    Error = true;
+                    ErrorMessage = ex.Message;
+                }
             }
             else
             {
