@@ -130,8 +130,9 @@ namespace ChemSelectUITest
             // Opening the other filters clears the search.
             cut.Find("#btnMoreFilter").Click();
             cut.WaitForAssertion(() => Assert.AreEqual(3, Rows(cut).Length), Wait);
-            cut.Find("#supplierSelect").Change(merck.Id.ToString());
-            cut.Find("#RunSearchSupplier").Click();
+            // The supplier list may still arrive and render, so each find and event run at once.
+            await cut.InvokeAsync(() => cut.Find("#supplierSelect").Change(merck.Id.ToString()));
+            await cut.InvokeAsync(() => cut.Find("#RunSearchSupplier").Click());
             cut.WaitForAssertion(() => CollectionAssert.AreEqual(new[] { "Acetone", "Toluene" }, Rows(cut)), Wait);
         }
 
