@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http.Json;
 using System.Threading.Tasks;
 using ChemSelectLib.ViewModel;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -19,6 +20,7 @@ namespace APITest
             var mixture = await AddMixture(user, "Formalin", Component(formaldehyde, 37), Component(methanol, null, 10, 15));
 
             Assert.AreEqual("Formaldehyde", mixture.MixtureSubstances.Single(x => x.Concentration == 37).Substance.SubstanceName);
+            Assert.IsTrue(mixture.IsChanged);
             Assert.AreEqual(15, mixture.MixtureSubstances.Single(x => x.SubstanceId == methanol.Id).ConcentrationMax);
             Assert.AreEqual("Formalin", (await Get<List<MixtureViewModel>>($"Mixture/User/{user}")).Single().MixtureName);
 
@@ -64,6 +66,11 @@ namespace APITest
             Assert.AreEqual(204, await StatusOf(client.DeleteAsync($"Component/{component.Id}")));
             Assert.AreEqual(404, await StatusOf(client.DeleteAsync($"Component/{component.Id}")));
             Assert.AreEqual(ethanol.Id, (await Get<List<MixtureSubstanceViewModel>>($"Component/{mixture.Id}")).Single().SubstanceId);
+
+            // A component of a mixture that does not exist is not stored, and the caller is told so.
+            var orphan = Component(ethanol, 5);
+            orphan.MixtureId = Guid.NewGuid();
+            Assert.AreEqual(500, await StatusOf(client.PutAsJsonAsync($"Component/{orphan.Id}", orphan)));
         }
     }
 }

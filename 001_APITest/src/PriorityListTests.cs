@@ -8,7 +8,7 @@ namespace APITest
 {
     /// <summary>
     /// Looks substances up on the priority lists of the base data: a listed CAS number returns its
-    /// entry, an unknown one the empty answer of the controller.
+    /// entry, an unknown one or a part of a listed one the empty answer of the controller.
     /// </summary>
     [TestClass]
     public class PriorityListTests
@@ -27,6 +27,7 @@ namespace APITest
         {
             Assert.AreEqual(expected, (string)(await GetAsync(list + "/" + cas))[field]);
             Assert.AreEqual("", (string)(await GetAsync(list + "/" + Unknown))[field]);
+            Assert.AreEqual("", (string)(await GetAsync(list + "/" + cas.Substring(1)))[field]);
         }
 
         [TestMethod]
@@ -43,6 +44,7 @@ namespace APITest
         {
             Assert.AreEqual("Yes", (string)(await GetAsync("EdList/80-05-7"))[0]["health"]);
             Assert.AreEqual(0, ((JArray)await GetAsync("EdList/" + Unknown)).Count);
+            Assert.AreEqual(0, ((JArray)await GetAsync("EdList/0-05-7")).Count);
         }
 
         [TestMethod]

@@ -47,10 +47,11 @@ namespace APITest
         public async Task UseCaseCreateReadUpdateDelete()
         {
             var user = NewUser();
-            var useCase = new UseCaseViewModel { Id = Guid.NewGuid(), UserId = user, UseCaseName = "+Scenario", Expo_Relevance_2_IsProcessAid = true, Expo_Worker_Laboratory = 418001 };
+            var useCase = new UseCaseViewModel { Id = Guid.NewGuid(), UserId = user, UseCaseName = "+Scenario", Expo_Relevance_2_IsProcessAid = true, Expo_Worker_Laboratory = 418001, Expo_Worker_Waste_Manual = 1 };
             await Put($"usecase/{useCase.Id}", useCase);
             var read = await Get<UseCaseViewModel>($"usecase/{useCase.Id}");
             Assert.AreEqual(418001, read.Expo_Worker_Laboratory);
+            Assert.AreEqual(1, read.Expo_Worker_Waste_Manual);
 
             read.UseCaseName = "Surface cleaning";
             read.Expo_Use = true;

@@ -187,9 +187,10 @@ namespace ChemSelectUITest
             var ethanol = await NewSubstance("Ethanol", "64-17-5");
             var cut = ctx.Render<SubstanceHPhrases>(p => p.Add(x => x.Id, ethanol.Id.ToString()));
             cut.WaitForElement("#inputSearch", Wait);
-            cut.Find("#inputSearch").Change("H225 H319 H999");
+            // A part of a code, such as H31, is no code.
+            cut.Find("#inputSearch").Change("H225 H319 H31");
             cut.Find("#buttonSaveHPhrase").Click();
-            cut.WaitForAssertion(() => Assert.AreEqual("SD_HPhraseInputNotRecognized 'H999' |", cut.Find("p[role=alert]").TextContent), Wait);
+            cut.WaitForAssertion(() => Assert.AreEqual("SD_HPhraseInputNotRecognized 'H31' |", cut.Find("p[role=alert]").TextContent), Wait);
             CollectionAssert.AreEqual(new[] { "-3", "225", "319" }, await SubstancePhrases(ethanol.Id));
 
             // Removing the last health phrase puts its placeholder back.
@@ -228,6 +229,10 @@ namespace ChemSelectUITest
 
             await cut.FindAll("button").First(b => b.TextContent.Trim() == "MD_DeleteMixture").ClickAsync(new MouseEventArgs());
             Assert.AreEqual(0, (await data.mixtureIndex()).Count);
+
+            // The page of the deleted mixture says why it shows no form.
+            var gone = ctx.Render<MixtureUpdate>(p => p.Add(x => x.Id, mixture.Id.ToString()));
+            gone.WaitForAssertion(() => StringAssert.Contains(gone.Find(".alert-danger").TextContent, "Failed to connect or update"), Wait);
         }
 
         [TestMethod]
@@ -293,7 +298,7 @@ namespace ChemSelectUITest
             var mixture = await NewMixture("Glass cleaner");
             var cut = ctx.Render<MixtureHPhrases>(p => p.Add(x => x.Id, mixture.Id.ToString()));
             cut.WaitForElement("#inputSearch", Wait);
-            cut.Find("#inputSearch").Change("H225 H412");
+            cut.Find("#inputSearch").Change("H225 H412 H41");
             cut.Find("#inputSearch").KeyDown(new KeyboardEventArgs { Key = "Enter" });
             await Until(async () => (await MixturePhrases(mixture.Id)).SequenceEqual(new[] { "-2", "225", "412" }));
 
@@ -329,8 +334,7 @@ namespace ChemSelectUITest
 
             cut.Find("#selectRegulator").Change("733003");
             await Until(async () => (await Ratings()).SequenceEqual(new int?[] { 3, 3, 3, 3 }));
-            // A change while the save is shown is not saved; the next one is.
-            await Until(() => Task.FromResult(!cut.Instance.Busy));
+            // A change while the save is shown is saved after it.
             cut.Find("#selectAvailability").Change("720002");
             await Until(async () => (await Ratings()).SequenceEqual(new int?[] { 1, 1, 1, 1 }));
             cut.WaitForAssertion(() => Assert.AreEqual(0, cut.FindAll("#selectRegulator").Count), Wait);
