@@ -164,7 +164,7 @@ namespace ChemSelectAPI.Controllers
                     // if it doesn't exist a new mixture will be created
                     {
                         var guid = content.Id;
-                        var substance = new ChemSelectLib.DbModel.Mixture()
+                        var mixture = new ChemSelectLib.DbModel.Mixture()
                         {
                             Id = guid,
                             MixtureName = content.MixtureName,
@@ -197,7 +197,7 @@ namespace ChemSelectAPI.Controllers
                         // construct mixture
                         foreach (var ms in content.MixtureSubstances)
                         {
-                            substance.MixtureSubstances.Add(
+                            mixture.MixtureSubstances.Add(
                                     new ChemSelectLib.DbModel.MixtureSubstance { 
                                         Concentration = ms.Concentration,
                                         ConcentrationMax = ms.ConcentrationMax,
@@ -214,9 +214,9 @@ namespace ChemSelectAPI.Controllers
                                 HPhraseId = mhp.HPhraseId,
                                 MixtureId = guid
                             };
-                            substance.Mixture_HPhrases.Add(mixtureToHPhrase_new);
+                            mixture.Mixture_HPhrases.Add(mixtureToHPhrase_new);
                         }
-                        _context.Add(substance);
+                        _context.Add(mixture);
                         await _context.SaveChangesAsync();
 
                         return Ok();
