@@ -76,7 +76,7 @@ namespace ChemSelectUI.Pages
         /// <summary>
         /// True, if a change arrived while a save was running
         /// </summary>
-        private bool PendingSave;
+        private bool SavePending;
 
         public bool tempMontreal;
 
@@ -975,7 +975,7 @@ namespace ChemSelectUI.Pages
             // the change as pending. It is validated and saved once the running save finishes.
             if (Busy)
             {
-                PendingSave = true;
+                SavePending = true;
                 return;
             }
 
@@ -1015,9 +1015,9 @@ namespace ChemSelectUI.Pages
 
                     Busy = false;
 
-                    if (PendingSave)
+                    if (SavePending)
                     {
-                        PendingSave = false;
+                        SavePending = false;
                         await CalculateResult();
                     }
                 }
