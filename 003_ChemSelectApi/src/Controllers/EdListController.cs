@@ -79,7 +79,7 @@ namespace ChemSelectAPI.Controllers
                         // Each CAS number listed on an entry is compared whole, so a partial
                         // registry number matches nothing; an empty CasNo cannot reach here because
                         // the route segment is required.
-                        List<EdListViewModel> result = edlist.Where(x => x.CAS.Split(new[] { ';', ' ', ',', '/' }, StringSplitOptions.RemoveEmptyEntries).Contains(CasNo)).ToList();
+                        List<EdListViewModel> result = edlist.Where(x => CasNumbers.Lists(x.CAS, CasNo)).ToList();
                         if ((result != null) && (result.Count() > 0))
                         {
                             // Datenquelle Setzen (ED_List1.json)  
@@ -96,7 +96,7 @@ namespace ChemSelectAPI.Controllers
                     var edlist = JsonSerializer.Deserialize<List<EdListViewModel>>(jsonData);
                     if (edlist != null)
                     {
-                        List<EdListViewModel> result = edlist.Where(x => x.CAS.Split(new[] { ';', ' ', ',', '/' }, StringSplitOptions.RemoveEmptyEntries).Contains(CasNo)).ToList();
+                        List<EdListViewModel> result = edlist.Where(x => CasNumbers.Lists(x.CAS, CasNo)).ToList();
                         if ((result != null) && (result.Count() > 0))
                         {
                             // Datenquelle Setzen (ED_List2.json) 

@@ -40,7 +40,7 @@ namespace ChemSelectAPI.Controllers
           {
             // Each CAS number listed on an entry is compared whole, so "75-69" does not match
             // "75-69-4"; only the first match is returned.
-            var matchingItemFromJson = MontrealListJsonExtracted.FirstOrDefault(x => x.CAS.Split(new[] { ';', ' ', ',', '/' }, StringSplitOptions.RemoveEmptyEntries).Contains(CasNo));
+            var matchingItemFromJson = MontrealListJsonExtracted.FirstOrDefault(x => CasNumbers.Lists(x.CAS, CasNo));
 
             if (matchingItemFromJson != null)
             {

@@ -72,7 +72,7 @@ namespace ChemSelectAPI.Controllers
           {
             // This searches CasNumber, not CAS, comparing each listed number whole; entries without
             // a CasNumber are skipped, and only the first match is returned.
-            var matchingItem = strukturverwandtJsonContent.Where(x => x.CasNumber != null && x.CasNumber.Split(new[] { ';', ' ', ',', '/' }, StringSplitOptions.RemoveEmptyEntries).Contains(CasNo)).FirstOrDefault();
+            var matchingItem = strukturverwandtJsonContent.Where(x => x.CasNumber != null && CasNumbers.Lists(x.CasNumber, CasNo)).FirstOrDefault();
 
             if (matchingItem != null)
             {

@@ -54,7 +54,7 @@ namespace ChemSelectAPI.Controllers
                     List<TedxColbornViewModel>? result = JsonSerializer.Deserialize<List<TedxColbornViewModel>>(json);
                     if (result is not null && result.Count() > 0)
                     {
-                        TedxColbornViewModel? _result = result.Where(x => x.CASNos.Split(new[] { ';', ' ', ',', '/' }, StringSplitOptions.RemoveEmptyEntries).Contains(CasNo)).FirstOrDefault();
+                        TedxColbornViewModel? _result = result.Where(x => CasNumbers.Lists(x.CASNos, CasNo)).FirstOrDefault();
                         if (_result is not null)
                         {
                             return _result;

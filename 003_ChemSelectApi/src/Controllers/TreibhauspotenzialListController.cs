@@ -31,7 +31,7 @@ namespace ChemSelectAPI.Controllers
                     List<TreibhauspotenzialListViewModel>? result = JsonSerializer.Deserialize<List<TreibhauspotenzialListViewModel>>(json);
                     if (result != null)
                     {
-                        TreibhauspotenzialListViewModel? _result = result.Where(x => x.CAS.Split(new[] { ';', ' ', ',', '/' }, StringSplitOptions.RemoveEmptyEntries).Contains(CasNo)).FirstOrDefault();
+                        TreibhauspotenzialListViewModel? _result = result.Where(x => CasNumbers.Lists(x.CAS, CasNo)).FirstOrDefault();
                         if (_result is not null)
                         {
                             return _result;
