@@ -537,6 +537,14 @@ namespace ChemSelectUI.Data
 		}
 
 		/// <summary>
+		/// Whether a word typed into a hazard statement search names the statement with this id:
+		/// the word without every "H" or "h" ("H315", "h315"), upper-cased ("euh014") or as typed
+		/// ("H360Fd") must equal the id whole.
+		/// </summary>
+		public static bool IsTypedCode(string id, string word) =>
+			id == word.Replace("H", "").Replace("h", "") || id == word.ToUpper() || id == word;
+
+		/// <summary>
 		/// Returns the H and EUH phrases as one array (one entry per line) plus a single
 		/// space-joined string. Star markers are stripped from both. Any failure is logged and
 		/// yields empty results.

@@ -884,11 +884,9 @@ namespace ChemSelectUI.Pages
                         // them, and this check drops it.
                         if (word.Length > 2)
                         {
-                            // A word matches when it equals an Id with every "H" or "h" removed,
-                            // or when its upper-cased or typed text does, so "h315" finds "315",
-                            // "euh014" finds "EUH014" and "H360Fd" its own id. The first hit in
-                            // index order wins. Only one statement is taken per word.
-                            var hPhrase = allHPhrases.Where(x => x.Id == word.Replace("H", "").Replace("h", "") || x.Id == word.ToUpper() || x.Id == word).FirstOrDefault();
+                            // A word matches an Id it names whole. The first hit in index order
+                            // wins. Only one statement is taken per word.
+                            var hPhrase = allHPhrases.Where(x => SubstanceEvaluation.IsTypedCode(x.Id, word)).FirstOrDefault();
                             if (hPhrase is not null)
                             {
                                 hPhraseList.Add(hPhrase);

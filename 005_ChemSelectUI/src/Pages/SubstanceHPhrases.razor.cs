@@ -483,12 +483,8 @@ namespace ChemSelectUI.Pages
                         // fall under the same rule.
                         if (word.Length > 2)
                         {
-                            // The typed word must equal an id, and the first hit wins. "H315" and
-                            // "h315" become "315" with the H removed. The second test compares
-                            // against the upper-cased word, so "euh014" matches "EUH014", the
-                            // third against the word as typed, so "H360Fd" matches its own id.
-                            var foundHPhrase = hPhraseList.Where(x => x.Id == word.Replace("H", "").Replace("h", "")
-                            || x.Id == word.ToUpper() || x.Id == word)
+                            // The typed word must name an id whole, and the first hit wins.
+                            var foundHPhrase = hPhraseList.Where(x => SubstanceEvaluation.IsTypedCode(x.Id, word))
                             .FirstOrDefault();
 
                             if (foundHPhrase != null)

@@ -207,9 +207,8 @@ namespace ChemSelectUI.Pages
                         // them, are ignored without any message.
                         if (word.Length > 2)
                         {
-                            // A word matches when its text without "H" or "h" equals an id, or
-                            // its upper-case or typed form does.
-                            HPhraseViewModel item = tempHP.Where(x => x.Id == word.Replace("H", "").Replace("h", "") || x.Id == word.ToUpper() || x.Id == word).FirstOrDefault();
+                            // A word matches an id it names whole.
+                            HPhraseViewModel item = tempHP.Where(x => SubstanceEvaluation.IsTypedCode(x.Id, word)).FirstOrDefault();
 
                             if (item != null)
                             {
