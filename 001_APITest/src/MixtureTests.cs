@@ -33,6 +33,9 @@ namespace APITest
             Assert.AreEqual("Formalin 37%", updated.MixtureName);
             Assert.AreEqual("350", updated.Mixture_HPhrases.Single().HPhraseId);
             Assert.AreEqual(2, updated.MixtureSubstances.Count);
+            // picked for the comparison
+            await Put($"Mixture/Selected/{mixture.Id}", true);
+            Assert.IsTrue((await Get<MixtureViewModel>($"mixture/{mixture.Id}")).IsSelected);
 
             (await client.DeleteAsync($"Mixture/{mixture.Id}")).EnsureSuccessStatusCode();
             Assert.AreEqual(404, await StatusOf(client.GetAsync($"mixture/{mixture.Id}")));

@@ -76,6 +76,11 @@ namespace APITest
             read.Substance_HPhrases = new() { new Substance_HPhraseViewModel { Id = row.Id, SubstanceId = read.Id, HPhraseId = "317" } };
             await Put("Substance/UpdateHPhrases", read);
             CollectionAssert.AreEqual(new[] { "314", "317" }, HPhraseIds(await Get<SubstanceViewModel>($"Substance/{read.Id}")));
+
+            // one phrase by id; an unknown substance is an error, not a success
+            await Put<object>($"Substance?substanceId={read.Id}&hPhraseId=331", null);
+            CollectionAssert.AreEqual(new[] { "314", "317", "331" }, HPhraseIds(await Get<SubstanceViewModel>($"Substance/{read.Id}")));
+            Assert.AreEqual(500, await StatusOf(client.PutAsJsonAsync<object>($"Substance?substanceId={Guid.NewGuid()}&hPhraseId=331", null)));
         }
 
         [TestMethod]

@@ -83,18 +83,15 @@ namespace ChemSelectAPI.Controllers
         #endregion
 
         #region ---Setters---
-        [HttpPut]
-        public async Task<IActionResult> Put([FromBody] string sql)
+        // PUT api/<controller>/Selected/5
+        [HttpPut("Selected/{id}")]
+        public async Task<IActionResult> Put(string id, [FromBody] bool isSelected)
         {
 
             try
             {
-                using (var command = _context.Database.GetDbConnection().CreateCommand())
-                {
-                    command.CommandText = sql;
-                    await _context.Database.OpenConnectionAsync();
-                    await command.ExecuteNonQueryAsync();
-                }
+                Guid guid = new Guid(id);
+                await _context.Database.ExecuteSqlInterpolatedAsync($"UPDATE Mixture SET IsSelected={isSelected} WHERE Id={guid}");
                 return Ok();
             }
             catch (Exception ex)

@@ -61,9 +61,9 @@ namespace ChemSelectApi.Controllers
         /// 
         /// Speichert einen neuen H-Phrasen verknüpft mit eine Stoff. SubstanceId und HPhraseId sind Parameter der Methode
         /// </summary>
-        /// <returns>async task, no result will be returned</returns>
+        /// <returns>Ok, or 500 when the H-Phrase could not be stored</returns>
         [HttpPut]
-        public async Task PutHPhrase(string substanceId, string hPhraseId)
+        public async Task<IActionResult> PutHPhrase(string substanceId, string hPhraseId)
         {
             try
             {
@@ -74,10 +74,12 @@ namespace ChemSelectApi.Controllers
                 };
                 _context.Add(hPhrase);
                 await _context.SaveChangesAsync();
+                return Ok();
             }
             catch (Exception ex)
             {
                 _logger.LogError($"Cannot store H-Phrase: {ex.Message}");
+                return StatusCode(500, $"Cannot store H-Phrase: {ex.Message}");
             }
         }
 

@@ -48,8 +48,8 @@ namespace ChemSelectAPI.Migrations
                 name: "Expo_Env_2000_ProcessHelper",
                 table: "UseCases");
 
-            // The data is lost here as well. Down does not add Expo_Env_2002_Consumer back; it
-            // renames Expo_Env_1920_Water to that name instead.
+            // The data is lost here as well. Down adds Expo_Env_2002_Consumer back with null in
+            // every row.
             migrationBuilder.DropColumn(
                 name: "Expo_Env_2002_Consumer",
                 table: "UseCases");
@@ -444,33 +444,31 @@ namespace ChemSelectAPI.Migrations
                 table: "UseCases",
                 newName: "Expo_Env_2005_Environment");
 
-            // From here on, Down does not mirror Up one to one. The remaining columns are mapped
-            // to other names than the ones they came from.
+            // The remaining columns go back to the names they came from in Up.
             migrationBuilder.RenameColumn(
                 name: "Expo_Env_2010_WasteWater",
-                table: "UseCases",
-                newName: "Expo_Env_2004_HighTemperature");
-
-            migrationBuilder.RenameColumn(
-                name: "Expo_Env_2000_Environment",
                 table: "UseCases",
                 newName: "Expo_Env_2003_WasteWater");
 
             migrationBuilder.RenameColumn(
+                name: "Expo_Env_2000_Environment",
+                table: "UseCases",
+                newName: "Expo_Env_2001_Environment");
+
+            migrationBuilder.RenameColumn(
                 name: "Expo_Env_1920_Water",
                 table: "UseCases",
-                newName: "Expo_Env_2002_Consumer");
+                newName: "Expo_Env_1902_Water");
+
+            migrationBuilder.RenameColumn(
+                name: "Expo_Env_1910_Water",
+                table: "UseCases",
+                newName: "Expo_Env_1901_Water");
 
             // The columns re-added below are nullable tinyint(1) with no default, so every
             // existing row gets null.
             migrationBuilder.AddColumn<bool>(
-                name: "Expo_Env_1901_Water",
-                table: "UseCases",
-                type: "tinyint(1)",
-                nullable: true);
-
-            migrationBuilder.AddColumn<bool>(
-                name: "Expo_Env_1902_Water",
+                name: "Expo_Env_2002_Consumer",
                 table: "UseCases",
                 type: "tinyint(1)",
                 nullable: true);

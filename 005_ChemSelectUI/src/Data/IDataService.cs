@@ -23,7 +23,7 @@ namespace ChemSelectUI.Data
         Task<List<MixtureViewModel>> mixtureIndex();
         Task<List<MixtureViewModel>> mixtureIndexById(string userId);
         Task<MixtureViewModel> mixtureById(string id);
-        Task mixtureRunSql(string sql);
+        Task mixtureSetSelected(Guid id, bool isSelected);
         Task mixtureUpdate(MixtureViewModel mixture);
         Task mixtureDelete(MixtureViewModel mixture);
         Task componentAdd(MixtureSubstanceViewModel mixture);

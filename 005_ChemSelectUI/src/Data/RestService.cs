@@ -349,10 +349,10 @@ namespace ChemSelectUI.Data
             return list;
         }
 
-        public async Task mixtureRunSql(string sql)
+        public async Task mixtureSetSelected(Guid id, bool isSelected)
         {
-            Uri uri = new Uri(hostUri, "mixture");
-            HttpResponseMessage response = await client.PutAsJsonAsync(uri, sql);
+            Uri uri = new Uri(hostUri, "mixture/Selected/" + id.ToString());
+            HttpResponseMessage response = await client.PutAsJsonAsync(uri, isSelected);
             response.EnsureSuccessStatusCode();
         }
 

@@ -70,12 +70,12 @@ namespace ChemSelectUI.Pages
             // reads the same selection.
             if (item.IsSelected == true)
             {
-                await Data.mixtureRunSql("UPDATE Mixture SET IsSelected=true WHERE Id='" + item.Id + "'");
+                await Data.mixtureSetSelected(item.Id, true);
             }
 
             if (item.IsSelected == false)
             {
-                await Data.mixtureRunSql("UPDATE Mixture SET IsSelected=false WHERE Id='" + item.Id + "'");
+                await Data.mixtureSetSelected(item.Id, false);
             }
         }
 
