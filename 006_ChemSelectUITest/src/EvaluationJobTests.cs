@@ -15,6 +15,9 @@ using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Extensions.Options;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using PdfSharp.Fonts;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.Advanced;
+using PdfSharp.Pdf.IO;
 
 namespace ChemSelectUITest
 {
@@ -51,6 +54,15 @@ namespace ChemSelectUITest
         }
 
         public static string Text(MemoryStream pdf) => Encoding.ASCII.GetString(pdf.ToArray(), 0, 5);
+
+        /// <summary>Whether a paragraph of the PDF's structure tree holds a heading, as a paragraph left open does.</summary>
+        public static bool HeadingInParagraph(MemoryStream pdf)
+        {
+            var document = PdfReader.Open(new MemoryStream(pdf.ToArray()), PdfDocumentOpenMode.Import);
+            static bool IsHeading(PdfItem kid) => (kid as PdfReference)?.Value is PdfDictionary d && d.Elements.GetName("/S").StartsWith("/H");
+            return document.Internals.GetAllObjects().OfType<PdfDictionary>().Where(d => d.Elements.GetName("/S") == "/P")
+                .Any(p => p.Elements["/K"] is PdfArray kids ? kids.Elements.Any(IsHeading) : IsHeading(p.Elements["/K"]));
+        }
     }
 
     /// <summary>
@@ -105,7 +117,11 @@ namespace ChemSelectUITest
             // The summary rows: a red hazard with unknown exposure is a concern, a harmless one is not.
             Assert.AreEqual((5, "Substance_ProfileText_ConcernHH_5"), s.Substances.EvaluationManagerReport(formaldehyde, "Worker"));
             Assert.AreEqual((1, "Substance_ProfileText_HH_Tox1_Expo5"), s.Substances.EvaluationManagerReport(salt, "Consumer"));
-            Assert.AreEqual("%PDF-", EvaluationServices.Text(await s.Pdf.GeneratePdf(formaldehyde)));
+            var pdf = await s.Pdf.GeneratePdf(formaldehyde);
+            Assert.AreEqual("%PDF-", EvaluationServices.Text(pdf));
+            Assert.IsFalse(EvaluationServices.HeadingInParagraph(pdf));
+            // A substance without a CAS number is rated without the lists.
+            Assert.AreEqual(-1, (await Evaluated("Solvent", null, "225")).Evaluation_HH_Endokrin);
         }
 
         [TestMethod]
@@ -134,7 +150,20 @@ namespace ChemSelectUITest
             Assert.AreEqual(1, mixture.Evaluation_HH_Endokrin);
             Assert.AreEqual(-2, mixture.Evaluation_Expo_Worker);
             Assert.AreEqual((5, "Mixture_ProfileText_ConcernHH_1"), s.Mixtures.EvaluationManagerReport(mixture, "MixWorker"));
-            Assert.AreEqual("%PDF-", EvaluationServices.Text(await s.Pdf.GeneratePdfMixture(mixture)));
+            var pdf = await s.Pdf.GeneratePdfMixture(mixture);
+            Assert.AreEqual("%PDF-", EvaluationServices.Text(pdf));
+            Assert.IsFalse(EvaluationServices.HeadingInParagraph(pdf));
+
+            // The PDF calculates the exposure again; its shares stay those of one calculation.
+            var propane = await Substance("Propane", "74-98-6", "220");
+            propane.IsGas = true;
+            await s.Data.substanceUpdate(propane);
+            var gas = await Mixture("Lighter gas", (propane, 100));
+            await s.Mixtures.RunAllCalculations(gas);
+            var share = gas.Percentage_Expo_Worker_Inhalation;
+            await s.Pdf.GeneratePdfMixture(gas);
+            Assert.IsGreaterThan(0m, share);
+            Assert.AreEqual(share, gas.Percentage_Expo_Worker_Inhalation);
         }
 
         [TestMethod]
@@ -185,6 +214,10 @@ namespace ChemSelectUITest
             // Spraying by consumers: dermal 3, inhalation 5, oral 1.
             CollectionAssert.AreEqual(new decimal[] { 3, 5, 1 }, rows.Where(x => x.SchutzgutId == 2 && x.ZyklusId == 2).OrderBy(x => x.PfadId).Select(x => x.R).ToArray());
             Assert.AreEqual(5, (await s.Data.substanceRead(substance.Id.ToString())).Evaluation_Expo_Consumer);
+
+            // A use case deleted behind the substance is not evaluated.
+            await s.Data.usecaseDelete(useCase);
+            Assert.IsNull(await s.Substances.CalculateExpositionForSubstances(substance));
         }
 
         [TestMethod]

@@ -90,6 +90,9 @@ namespace ChemSelectUITest
             Assert.AreEqual((5, "Substance_ProfileText_ConcernHH_1"), s.Substances.EvaluationManagerReport(environment, "Environment"));
             var mixture = new MixtureViewModel { Evaluation_HH = 3, Evaluation_HH_CMR = 1 };
             Assert.AreEqual((3, "Mixture_ProfileText_HH_Tox3_Expo5"), s.Mixtures.EvaluationManagerReport(mixture, "MixWorker"));
+            // A phrase entry without its phrase counts as unrated, as in the evaluations.
+            mixture.Mixture_HPhrases.Add(new Mixture_HPhraseViewModel { HPhraseId = "-1" });
+            Assert.AreEqual((3, "Mixture_ProfileText_HH_Tox3_Expo5"), s.Mixtures.EvaluationManagerReport(mixture, "MixConsumer"));
         }
 
         [TestMethod]

@@ -439,21 +439,21 @@ namespace ChemSelectUI.Data
             //calculate alle Expositionsarten
             decimal decAverage;
             Mixture.Evaluation_Expo_Worker_Dermal = CalculateExpositionSingleItem(listExpoResults, 1, 1, out decAverage);
-            Mixture.Percentage_Expo_Worker_Dermal += decAverage;
+            Mixture.Percentage_Expo_Worker_Dermal = decAverage;
             Mixture.Evaluation_Expo_Worker_Inhalation = CalculateExpositionSingleItem(listExpoResults, 1, 2, out decAverage);
-            Mixture.Percentage_Expo_Worker_Inhalation += decAverage;
+            Mixture.Percentage_Expo_Worker_Inhalation = decAverage;
             Mixture.Evaluation_Expo_Consumer_Dermal = CalculateExpositionSingleItem(listExpoResults, 2, 1, out decAverage);
-            Mixture.Percentage_Expo_Consumer_Dermal += decAverage;
+            Mixture.Percentage_Expo_Consumer_Dermal = decAverage;
             Mixture.Evaluation_Expo_Consumer_Inhalation = CalculateExpositionSingleItem(listExpoResults, 2, 2, out decAverage);
-            Mixture.Percentage_Expo_Consumer_Inhalation += decAverage;
+            Mixture.Percentage_Expo_Consumer_Inhalation = decAverage;
             Mixture.Evaluation_Expo_Consumer_Oral = CalculateExpositionSingleItem(listExpoResults, 2, 3, out decAverage);
-            Mixture.Percentage_Expo_Consumer_Oral += decAverage;
+            Mixture.Percentage_Expo_Consumer_Oral = decAverage;
             Mixture.Evaluation_Expo_Environment_Water = CalculateExpositionSingleItem(listExpoResults, 3, 11, out decAverage);
-            Mixture.Percentage_Expo_Environment_Water += decAverage;
+            Mixture.Percentage_Expo_Environment_Water = decAverage;
             Mixture.Evaluation_Expo_Environment_Air = CalculateExpositionSingleItem(listExpoResults, 3, 12, out decAverage);
-            Mixture.Percentage_Expo_Environment_Air += decAverage;
+            Mixture.Percentage_Expo_Environment_Air = decAverage;
             Mixture.Evaluation_Expo_Environment_Soil = CalculateExpositionSingleItem(listExpoResults, 3, 13, out decAverage);
-            Mixture.Percentage_Expo_Environment_Soil += decAverage;
+            Mixture.Percentage_Expo_Environment_Soil = decAverage;
 
             // Null subcolours are passed as -1.
             Mixture.Evaluation_Expo_Worker = _subsEvaluation.CalculateResultingColor(new[] { Mixture.Evaluation_Expo_Worker_Dermal ?? -1,
@@ -1228,10 +1228,9 @@ namespace ChemSelectUI.Data
                                Mixture.Evaluation_Env_PBT ?? 0, Mixture.Evaluation_Env_PMT ?? 0};
                 strEvaluationExpo = (Mixture.Evaluation_Expo_Consumer ?? 5).ToString();
 
-                // Unlike the evaluation methods, this has no null guard, so a null phrase list or
-                // HPhrase throws.
-                int envHH = (int)(Mixture.Mixture_HPhrases.Select(t1 => t1.HPhrase).Max(h => h.EnvRisk_PBTAndLongRangeTransport) ?? -1);
-                int envED = (int)(Mixture.Mixture_HPhrases.Select(t1 => t1.HPhrase).Max(h => h.EnvRisk_PMT) ?? -1);
+                // As in the evaluation methods, a null phrase list or HPhrase counts as -1.
+                int envHH = (int)(Mixture.Mixture_HPhrases?.Select(t1 => t1.HPhrase).Max(h => h?.EnvRisk_PBTAndLongRangeTransport) ?? -1);
+                int envED = (int)(Mixture.Mixture_HPhrases?.Select(t1 => t1.HPhrase).Max(h => h?.EnvRisk_PMT) ?? -1);
 
                 List<Tuple<decimal, int>> PBTColors = Mixture.MixtureSubstances.
                 Select(x => Tuple.Create(x.ConcentrationFixOrMax ?? 0, x.Substance.Evaluation_Env_PBT ?? -2)).ToList();
@@ -1265,11 +1264,10 @@ namespace ChemSelectUI.Data
 
             int MaxColorDanger = resultColors.Max();
 
-            // ColorDanger uses Contains on the raw string, so "5" also matches inside a value such
-            // as "15"; the other colours are matched after splitting. The JSON must contain values
+            // All colour lists are matched after splitting on commas. The JSON must contain values
             // like "True" or "False" to match IsPersistent's text.
             var listResultModules = SummaryProfiles.Where(s => s.Target == Target &&
-            (((s.Persistence != null && s.Persistence == IsPersistent.ToString()) || (s.Persistence == null || s.Persistence == "null")) && (s.ColorDanger != null && s.ColorDanger.Contains(MaxColorDanger.ToString()) || s.ColorDanger == null || s.ColorDanger == "null") &&
+            (((s.Persistence != null && s.Persistence == IsPersistent.ToString()) || (s.Persistence == null || s.Persistence == "null")) && (s.ColorDanger != null && s.ColorDanger.Split(',').Contains(MaxColorDanger.ToString()) || s.ColorDanger == null || s.ColorDanger == "null") &&
 
             ((s.ColorHumanOrEnvHealth != null && s.ColorHumanOrEnvHealth.Split(',').Contains(strEvaluationHhOrEnv) || s.ColorHumanOrEnvHealth == null || s.ColorHumanOrEnvHealth == "null")) &&
 

@@ -354,6 +354,7 @@ namespace ChemSelectUI.Data
             // current culture.
             tf.DrawString(_locService.Localize(TextbausteinArbeitnehmer),
                 fontContent, XBrushes.Black, rect, XStringFormats.TopLeft);
+            sb.End(); //P
             startYP2 += 45;
 
             // Text Consumer
@@ -782,6 +783,7 @@ namespace ChemSelectUI.Data
             tf.Alignment = XParagraphAlignment.Left;
             tf.DrawString(_locService.Localize(TextbausteinArbeitnehmer),
                 fontContent, XBrushes.Black, rect, XStringFormats.TopLeft);
+            sb.End(); //P
             startYP2 += 45;
 
             // Text Consumer

@@ -141,7 +141,7 @@ namespace ChemSelectUI.Data
         {
             try
             {
-                if (CasNo.Length < 4)
+                if ((CasNo?.Length ?? 0) < 4)
                 {
                     CasNo = "aaaa";
                 }

@@ -411,9 +411,8 @@ namespace ChemSelectUI.Data
 			Substance.Evaluation_HH_CMR = Math.Max(colorCmr, colorH4h5Cmr);
 			int? RiskEuhPhrases = Substance.Substance_HPhrases.Where(t1 => t1.HPhrase != null).Select(t1 => t1.HPhrase).Max(h => h.HumanRisk_Hormone);
 
-            // A CAS of length 0 or 1 skips every list lookup. Substance.CAS itself must not be
-            // null here, or Length throws.
-            if (Substance.CAS.Length > 1)
+            // A missing CAS or one of length 0 or 1 skips every list lookup.
+            if (Substance.CAS?.Length > 1)
 			{
 				Substance.HH_Endokrin_CandidateList = await SubstanceIsEdcOnCandidateList(Substance.CAS);
 				Substance.HH_Endokrin_SinList = await SubstanceIsEdcOnSinList(Substance.CAS, Substance.EC);
@@ -429,7 +428,7 @@ namespace ChemSelectUI.Data
 			}
 			
 			// No CAS number and no hormone EUH phrase => GRAY
-			if (Substance.CAS.Length <= 1 && RiskEuhPhrases != 5) { Substance.Evaluation_HH_Endokrin = -1; }
+			if ((Substance.CAS?.Length ?? 0) <= 1 && RiskEuhPhrases != 5) { Substance.Evaluation_HH_Endokrin = -1; }
 			// Hormone properties = EUH430 and Candidate List = 1
 			else if (((RiskEuhPhrases == 5) || (Substance.HH_Endokrin_CandidateList == true) || Substance.HH_Endokrin_Ed_List == 1)) {Substance.Evaluation_HH_Endokrin = 5;}
 			// SIN List oder Tedx oder MyComponents Adverse or SERIN 2 or SERIN 3 => YELLOW
@@ -570,11 +569,9 @@ namespace ChemSelectUI.Data
 					euhArr = euhArr.Select(item => item.Replace("**", "")).ToArray();
 
 					var arr =  hArr.Concat(euhArr).ToArray();
-					// This line reads clp.HPhrase and clp.EuhPhrase without the null fallback used
-					// above. A null value throws here and ends up in the catch block, which
-					// returns empty results.
-					string hStringUnsplitted = clp.HPhrase.Replace("\n", " ").Replace("***", "").Replace("**", "") + " " +  
-						clp.EuhPhrase.Replace("\n", " ").Replace("***", "").Replace("**", "");
+					// A null HPhrase or EuhPhrase counts as empty, as above.
+					string hStringUnsplitted = (clp.HPhrase ?? "").Replace("\n", " ").Replace("***", "").Replace("**", "") + " " +  
+						(clp.EuhPhrase ?? "").Replace("\n", " ").Replace("***", "").Replace("**", "");
 					hStringUnsplitted = hStringUnsplitted.Trim();
 
 					return (arr, hStringUnsplitted);
@@ -1065,7 +1062,7 @@ namespace ChemSelectUI.Data
 			// List Candidate List = EUH "ED" = Endokrine Disruptor = P-block in Spalte "S" = rote Farbe
 			int candListColor = -2;
 			// A CAS of length 0 or 1 skips the lookup and leaves the colour blue.
-			if (Substance.CAS.Length > 1)			// Hack gegen Bug: One error is, when two or more substancesnames are selected 
+			if (Substance.CAS?.Length > 1)			// Hack gegen Bug: One error is, when two or more substancesnames are selected 
 			{ 
 				CandidateListViewModel Edc_Candidate = await _dataService.CandidateListByCasNo(Substance.CAS);
 				if(Edc_Candidate != null)
@@ -1082,7 +1079,7 @@ namespace ChemSelectUI.Data
 
 			// SINList
 			int sinColor = -2;
-			if (Substance.CAS.Length > 1)			// Hack gegen Bug
+			if (Substance.CAS?.Length > 1)			// Hack gegen Bug
 				{ 
                 bool? Edc_Sin = await SubstanceIsEdcOnSinList(Substance.CAS, Substance.EC);
 				if (Edc_Sin == true)
@@ -1095,7 +1092,7 @@ namespace ChemSelectUI.Data
 			
 			// TEDX-List
 			int tedxColor = -2;
-			if (Substance.CAS.Length > 1)					// Hack gegen Bug
+			if (Substance.CAS?.Length > 1)					// Hack gegen Bug
 			{ 
 				bool Edc_Tedx = await SubstanceIsOnTedxColbornList(Substance.CAS);
 				if (Edc_Tedx)
@@ -1108,7 +1105,7 @@ namespace ChemSelectUI.Data
 
 			// MyComponents "Environment"
 			int edColor = -2;
-			if (Substance.CAS.Length > 1)				// Hack gegen Bug
+			if (Substance.CAS?.Length > 1)				// Hack gegen Bug
 			{ 
 				// ED list numbers: 1 gives red, 2 and 3 give yellow, 0 leaves blue.
 				int? Edc_EnvMajorAdv = await SubstanceEDListEnvironment(Substance.CAS); // Possible Outputs: 0 (or grey), 1 (red), 2 and 3 (yellow)
@@ -1192,8 +1189,8 @@ namespace ChemSelectUI.Data
 
 		public async Task<bool> SubstanceIsPbtVpvbOnCandidateList(string CAS)
 		{
-			// An empty CAS returns false without a lookup.
-			if(CAS.Length<1) { return false; }
+			// A missing or empty CAS returns false without a lookup.
+			if(string.IsNullOrEmpty(CAS)) { return false; }
 			CandidateListViewModel candidate = await _dataService.CandidateListByCasNo(CAS);
 
 			if (candidate != null)
@@ -1301,29 +1298,28 @@ namespace ChemSelectUI.Data
                 // applies.
                 string guid = (Substance.UseCaseId ?? Guid.NewGuid()).ToString();
                 UseCaseViewModel uc = await _dataService.usecaseById(guid);
-                // Properties are written to uc before the null check below, so a missing use case
-                // throws here.
-                uc.Expo_VapourPressure = Substance.Expo_VapourPressure;
-                uc.Expo_WaterSolubility = Substance.Expo_WaterSolubility;
-                uc.Expo_Dustiness = Substance.Expo_Dustiness;
-                uc.Expo_Degradability = Substance.Env_PBT_Degradability;
-                uc.Expo_EnvironmentStabilityAir = Substance.Expo_EnvironmentStabilityAir;
-                uc.Expo_ConcentrationMixture = Substance.Expo_ConcentrationMixture;
-                uc.Expo_ConcentrationProduct = Substance.Expo_ConcentrationProduct;
-                uc.Expo_AmountWorkingPlaceFormulation = Substance.Expo_AmountWorkingPlaceFormulation;
-                uc.Expo_AmountWorkingPlace = Substance.Expo_AmountWorkingPlace;
-                uc.Expo_AmountConsumer = Substance.Expo_AmountConsumer;
-                uc.Expo_AmountEnvironmentFormulation = Substance.Expo_AmountEnvironmentFormulation;
-                uc.Expo_AmountEnvironmentUse = Substance.Expo_AmountEnvironmentUse;
-                uc.Expo_AmountEnvironmentUseEmissionReduction = Substance.Expo_AmountEnvironmentUseEmissionReduction;
-                uc.Expo_AmountEnvironmentProcessingConsumerProduct = Substance.Expo_AmountEnvironmentProcessingConsumerProduct;
-                uc.Expo_AmountEnvironmentProcessing = Substance.Expo_AmountEnvironmentProcessing;
-
-                uc.Expo_IsGas = Substance.IsGas;
-				uc.Expo_GasRelease = Substance.Expo_GasRelease;
-
+                // A missing use case is neither filled nor evaluated.
                 if (uc != null)
                 {
+                    uc.Expo_VapourPressure = Substance.Expo_VapourPressure;
+                    uc.Expo_WaterSolubility = Substance.Expo_WaterSolubility;
+                    uc.Expo_Dustiness = Substance.Expo_Dustiness;
+                    uc.Expo_Degradability = Substance.Env_PBT_Degradability;
+                    uc.Expo_EnvironmentStabilityAir = Substance.Expo_EnvironmentStabilityAir;
+                    uc.Expo_ConcentrationMixture = Substance.Expo_ConcentrationMixture;
+                    uc.Expo_ConcentrationProduct = Substance.Expo_ConcentrationProduct;
+                    uc.Expo_AmountWorkingPlaceFormulation = Substance.Expo_AmountWorkingPlaceFormulation;
+                    uc.Expo_AmountWorkingPlace = Substance.Expo_AmountWorkingPlace;
+                    uc.Expo_AmountConsumer = Substance.Expo_AmountConsumer;
+                    uc.Expo_AmountEnvironmentFormulation = Substance.Expo_AmountEnvironmentFormulation;
+                    uc.Expo_AmountEnvironmentUse = Substance.Expo_AmountEnvironmentUse;
+                    uc.Expo_AmountEnvironmentUseEmissionReduction = Substance.Expo_AmountEnvironmentUseEmissionReduction;
+                    uc.Expo_AmountEnvironmentProcessingConsumerProduct = Substance.Expo_AmountEnvironmentProcessingConsumerProduct;
+                    uc.Expo_AmountEnvironmentProcessing = Substance.Expo_AmountEnvironmentProcessing;
+
+                    uc.Expo_IsGas = Substance.IsGas;
+					uc.Expo_GasRelease = Substance.Expo_GasRelease;
+
                     // Change flags on the results are cleared before Evaluate runs.
                     uc.ExpositionResults.ForEach(item => item.IsChanged = false);
                     await _useCaseEvaluation.Evaluate(uc);
@@ -1962,13 +1958,11 @@ namespace ChemSelectUI.Data
 
                 #region FIND VALUE IN MANAGERREPORT JSON
 
-                // ColorDanger is tested with a substring check, while the other two fields are
-                // split on commas. Because of this, a danger colour of 5 also matches a rule
-                // listing -5 or 15.
+                // ColorDanger and the other two colour fields are split on commas and matched whole.
                 var managerReportResult = managerReport.Where(s =>
 								s.Target == Target &&
 								(s.Persistence != null && s.Persistence == IsPersistent.ToString() || s.Persistence == null || s.Persistence == "null") &&
-								(s.ColorDanger != null && s.ColorDanger.Contains(MaxColorDanger.ToString()) || s.ColorDanger == null || s.ColorDanger == "null") &&
+								(s.ColorDanger != null && s.ColorDanger.Split(',').Contains(MaxColorDanger.ToString()) || s.ColorDanger == null || s.ColorDanger == "null") &&
 								(s.ColorHumanOrEnvHealth != null && s.ColorHumanOrEnvHealth.Split(',').Contains(strEvaluationHhOrEnv) || s.ColorHumanOrEnvHealth == null || s.ColorHumanOrEnvHealth == "null") &&
 								(s.ColorExposition != null && s.ColorExposition.Split(',').Contains(strEvaluationExpo) || s.ColorExposition == null || s.ColorExposition == "null")
 							)

@@ -171,9 +171,10 @@ public class AdminUser : ComponentBase
 		builder.OpenElement(82, "td");
 		builder.OpenComponent<InputCheckbox>(83);
 		// ValueChanged writes through the Role* property setters. A user toggle therefore reaches
-		// RoleChanged, and a re-render with an unchanged value does not.
+		// RoleChanged, and a re-render with an unchanged value does not. The callback awaits the
+		// role change that the setter started.
 		builder.AddComponentParameter(84, "Value", RoleAnon);
-		builder.AddComponentParameter(85, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => RoleAnon = value));
+		builder.AddComponentParameter(85, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => { RoleAnon = value; return RoleSave; }));
 		// InputCheckbox uses ValueExpression to identify the bound field. It points at the same
 		// property as Value.
 		builder.AddComponentParameter(86, "ValueExpression", (System.Linq.Expressions.Expression<Func<bool>>)(() => RoleAnon));
@@ -190,7 +191,7 @@ public class AdminUser : ComponentBase
 		builder.OpenElement(92, "td");
 		builder.OpenComponent<InputCheckbox>(93);
 		builder.AddComponentParameter(94, "Value", RoleUser);
-		builder.AddComponentParameter(95, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => RoleUser = value));
+		builder.AddComponentParameter(95, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => { RoleUser = value; return RoleSave; }));
 		builder.AddComponentParameter(96, "ValueExpression", (System.Linq.Expressions.Expression<Func<bool>>)(() => RoleUser));
 		builder.CloseComponent();
 		builder.AddMarkupContent(97, "\n                        ");
@@ -205,7 +206,7 @@ public class AdminUser : ComponentBase
 		builder.OpenElement(102, "td");
 		builder.OpenComponent<InputCheckbox>(103);
 		builder.AddComponentParameter(104, "Value", RoleAdmin);
-		builder.AddComponentParameter(105, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => RoleAdmin = value));
+		builder.AddComponentParameter(105, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => { RoleAdmin = value; return RoleSave; }));
 		builder.AddComponentParameter(106, "ValueExpression", (System.Linq.Expressions.Expression<Func<bool>>)(() => RoleAdmin));
 		builder.CloseComponent();
 		builder.AddMarkupContent(107, "\n                        ");
@@ -271,6 +272,9 @@ public class AdminUser : ComponentBase
 	/// initialization and then changed only through the Role* properties.
 	/// </summary>
 	private bool _roleAnon, _roleUser, _roleAdmin;
+
+	// The role change that the last toggle started.
+	private Task RoleSave = Task.CompletedTask;
 	#endregion
 
 	// Anonymous role
@@ -287,7 +291,7 @@ public class AdminUser : ComponentBase
 			if (value != _roleAnon)
 			{
 				_roleAnon = value;
-				RoleChanged(_roleAnon, "RoleAnonymous");
+				RoleSave = RoleChanged(_roleAnon, "RoleAnonymous");
 			}
 		}
 	}
@@ -304,7 +308,7 @@ public class AdminUser : ComponentBase
 			if (value != _roleUser)
 			{
 				_roleUser = value;
-				RoleChanged(_roleUser, "RoleUser");
+				RoleSave = RoleChanged(_roleUser, "RoleUser");
 			}
 		}
 	}
@@ -321,26 +325,35 @@ public class AdminUser : ComponentBase
 			if (value != _roleAdmin)
 			{
 				_roleAdmin = value;
-				RoleChanged(_roleAdmin, "RoleAdministrator");
+				RoleSave = RoleChanged(_roleAdmin, "RoleAdministrator");
 			}
 		}
 	}
 
 	/// <summary>
 	/// A true value adds the user to the role and false removes it. Nothing happens while no user
-	/// has been loaded, for example when Id is null or unknown.
+	/// has been loaded, for example when Id is null or unknown. A refused change puts the
+	/// checkboxes back to the stored roles.
 	/// </summary>
-	private void RoleChanged(bool store, string role)
+	private async Task RoleChanged(bool store, string role)
 	{
 		if (User != null)
 		{
+			IdentityResult result;
 			if (store)
 			{
-				_UserManager.AddToRoleAsync(User, role);
+				result = await _UserManager.AddToRoleAsync(User, role);
 			}
 			else
 			{
-				_UserManager.RemoveFromRoleAsync(User, role);
+				result = await _UserManager.RemoveFromRoleAsync(User, role);
+			}
+			if (!result.Succeeded)
+			{
+				Roles = await _UserManager.GetRolesAsync(User);
+				_roleAnon = Roles.Contains("RoleAnonymous");
+				_roleUser = Roles.Contains("RoleUser");
+				_roleAdmin = Roles.Contains("RoleAdministrator");
 			}
 		}
 	}

@@ -305,8 +305,8 @@ namespace ChemSelectUI.Pages
                     Substance.Endokrin = true;
                     return;
                 }
+                // Endokrin keeps what the candidate list check gave it.
                 Substance!.EndocrineList = 0;
-                Substance.Endokrin = false;
             }
             catch (Exception)
             {
