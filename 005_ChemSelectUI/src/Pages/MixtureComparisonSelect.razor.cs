@@ -68,15 +68,7 @@ namespace ChemSelectUI.Pages
 
             // Each toggle is persisted straight away, one row per change, so the comparison page
             // reads the same selection.
-            if (item.IsSelected == true)
-            {
-                await Data.mixtureSetSelected(item.Id, true);
-            }
-
-            if (item.IsSelected == false)
-            {
-                await Data.mixtureSetSelected(item.Id, false);
-            }
+            await Data.mixtureSetSelected(item.Id, item.IsSelected);
         }
 
         #endregion
