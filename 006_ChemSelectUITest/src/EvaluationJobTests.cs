@@ -254,8 +254,8 @@ namespace ChemSelectUITest
             Assert.Contains("SD_HPhraseInputNotRecognized", page.Markup);
             page.Find("#inputEnergy").Change("620004");
 
-            // Busy shows first after the rated substance has been stored.
-            page.WaitForAssertion(() => Assert.IsTrue(page.Instance.Substance.Evaluation_Ress_Energy == 5 && page.Instance.Busy), TimeSpan.FromSeconds(10));
+            // The success mark shows once the page has stored the rated substance.
+            page.WaitForAssertion(() => Assert.IsTrue(page.Instance.Substance.Evaluation_Ress_Energy == 5 && page.FindAll(".alert-success").Count > 0), TimeSpan.FromSeconds(10));
             var stored = await s.Data.substanceRead(toluene.Id.ToString());
             CollectionAssert.AreEquivalent(new[] { "225", "361d", "-3" }, stored.Substance_HPhrases.Select(x => x.HPhraseId).ToArray());
             Assert.AreEqual(620004, stored.Ress_EnergyConsumption);
